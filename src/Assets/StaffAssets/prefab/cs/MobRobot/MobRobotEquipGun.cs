@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class MobRobotEquipGun : MonoBehaviour {
+	public GameObject gun;
+	
+	private Transform handPos;
+	private GameObject curGun;
+	private GameObject player;
+	
+	void Awake() {
+		player = gameObject;
+		handPos = player.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand");
+	}
+	
+	// Use this for initialization
+	void Start() {
+		DisplayGun();
+	}
+	
+	public void SetGun(GameObject newGun) {
+		if (curGun) {
+			Destroy(curGun);
+			curGun = null;
+		}
+		gun = newGun;
+		DisplayGun();
+	}
+	
+	private void DisplayGun() {
+		if (handPos) {
+			Transform gunTip = player.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand/GunTip01");
+			curGun = Instantiate(gun, handPos.position, gunTip.rotation) as GameObject;
+			curGun.transform.parent = handPos;
+			
+			MobRobotShooting mobRobotShootingInstance = gameObject.GetComponent<MobRobotShooting>();
+			if (mobRobotShootingInstance) {
+				mobRobotShootingInstance.ChangeGun(curGun);
+			}
+		} else {
+			Debug.Log("Error: Right hand not found");
+		}
+	}
+	
+	public GameObject GetCurGun() {
+		return curGun;
+	}
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class ChooseMainWeaponButton : CustomButtonTextures {
+
+	private GUITexture gui;
+	private bool touchBegan;
+	private StartFactory factoryScript;
+
+	// Use this for initialization
+	void Start () {
+		GameObject gameObj = GameObject.Find("StartFactory");
+		factoryScript = gameObj.GetComponent("StartFactory") as StartFactory;
+		gui = GetComponent<GUITexture>();
+		touchBegan=false;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseRobot && factoryScript.GetChooseRobotState() == StartFactory.ChooseRobotState.Undefined)
+		{
+			ButtonEnabled(true);
+			int count = Input.touchCount;
+			if(count == 1){
+				for (int i = 0; i < count; i++) {
+					Touch touch = Input.GetTouch (i);
+					if (gui.HitTest (touch.position, Camera.main)) {
+						
+						switch (touch.phase) {
+						case TouchPhase.Began:
+							touchBegan=true;
+							Touched(true);
+							break;
+						case TouchPhase.Moved:
+							Touched(true);
+							break;
+						case TouchPhase.Stationary:
+							Touched(true);
+							break;
+						case TouchPhase.Ended:
+							if (touchBegan) {
+								PerformAction();
+							}
+							touchBegan=false;
+							Touched(false);
+							break;
+						default:
+							touchBegan=false;
+							Touched(false);
+							break;
+						}
+						break;
+					}
+				}
+			}
+		}else{
+			ButtonEnabled(false);
+		}
+	}
+	
+	private void OnMouseDown() {
+		PerformAction();
+	}
+	
+	private void PerformAction() {
+		PlaySound ();
+		factoryScript.SetChooseRobotState(StartFactory.ChooseRobotState.MainWeapon);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShoulderGunCDLabel : MonoBehaviour {
+	float shoulderGunCoolDown;
+	ShoulderGunShooting.CoolDownMode shoulderGunCoolDownMode;
+}

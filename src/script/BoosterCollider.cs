@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BoosterCollider : MonoBehaviour {
+
+	void OnTriggerEnter( Collider other ) {
+		Debug.Log ( "booster::::" + other.name );
+	}
+}

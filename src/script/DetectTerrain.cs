@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DetectTerrain : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+
+	}
+	// Update is called once per frame
+	void Update () {
+	}
+}
