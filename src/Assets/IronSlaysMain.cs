@@ -877,21 +877,21 @@ public class IronSlaysMain : MonoBehaviour {
 								for (int j = 0; j < 3; j++) {
 									for (int k = 0; k < 3; k++) {
 										for (int l = 0; l < 2; l++) {
-											if (arrAchs[i].map == RobotSelection.AchMapType.Default
+											if (arrAchs[i].map == RobotSelection.AchMapType.Any
 												|| (arrAchs[i].map == RobotSelection.AchMapType.Jungle 
 												&& (j+1) == (int)RobotSelection.AchMapType.Jungle)
 												|| (arrAchs[i].map == RobotSelection.AchMapType.SeaBase 
 												&& (j+1) == (int)RobotSelection.AchMapType.SeaBase)
 												|| (arrAchs[i].map == RobotSelection.AchMapType.FrontLine 
 													&& (j+1) == (int)RobotSelection.AchMapType.FrontLine)) {
-												if (arrAchs[i].method == RobotSelection.AchMethodType.Default
+												if (arrAchs[i].method == RobotSelection.AchMethodType.Any
 													|| (arrAchs[i].method == RobotSelection.AchMethodType.Gun
 													&& (k+1) == (int)RobotSelection.AchMethodType.Gun)
 													|| (arrAchs[i].method == RobotSelection.AchMethodType.Sword
 													&& (k+1) == (int)RobotSelection.AchMethodType.Sword)
 													|| (arrAchs[i].method == RobotSelection.AchMethodType.Bomb
 													&& (k+1) == (int)RobotSelection.AchMethodType.Bomb)) {
-													if (arrAchs[i].target == RobotSelection.AchTargetType.Default
+													if (arrAchs[i].target == RobotSelection.AchTargetType.Any
 														|| (arrAchs[i].target == RobotSelection.AchTargetType.Mob
 														&& (l+1) == (int)RobotSelection.AchTargetType.Mob)
 														|| (arrAchs[i].target == RobotSelection.AchTargetType.Boss

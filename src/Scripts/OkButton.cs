@@ -31,7 +31,7 @@ public class OkButton : CustomButtonTextures
 		   (factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseRobot && 
 		    factoryScript.GetChooseRobotState() == StartFactory.ChooseRobotState.Undefined) ||
 		   (factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseMap) &&
-		    ((IronSlaysMain.isLite == false && factoryScript.CanLoadGameLevel() == true) || factoryScript.GetMapType() == StartFactory.MapType.MapA) ||
+		    ((IronSlaysMain.isLite == false && factoryScript.CanLoadGameLevel() == true) || factoryScript.GetMapType() == StartFactory.ChooseMapType.Jungle) ||
 		   (factoryScript.GetFactoryState() == StartFactory.FactoryState.ChooseAutoAim && 
 		     factoryScript.CanLoadGameLevel() == true))
 		{
@@ -109,7 +109,7 @@ public class OkButton : CustomButtonTextures
 			{
 				if(IronSlaysMain.isLite)
 				{
-					if(factoryScript.GetMapType() == StartFactory.MapType.MapA)
+					if(factoryScript.GetMapType() == StartFactory.ChooseMapType.Jungle)
 					{
 				        factoryScript.SetFactoryState(StartFactory.FactoryState.ChooseAutoAim);
 					}

@@ -16,7 +16,7 @@ public class RestoreButton : CustomButtonTextures
 		touchBegan = false;
 
         ItemMallManager mallManager = factoryObj.GetComponent("ItemMallManager") as ItemMallManager;
-        if(mallManager == null || mallManager.androidPayMethod != ItemMallManager.AndroidPayMethod.GooglePay)
+        if(mallManager == null || mallManager.androidPayMethod != ItemMallManager.AndroidPayMethod.GOOGLE_MARKET)
         {
             gameObject.active = false;
         }	   

@@ -143,3 +143,137 @@ public class SceneWaveData : MonoBehaviour
 		}
 	}
 }
+
+/**
+ * StageWave:spawns the mobs of the current stage from its StageWaveData
+ * Sits on the same GameObject as the SceneWaveData; StartStage is GameObject.Find("StartStage")
+ * Works only while StageState.Start:
+ * WaveData:_spawnCount mobs of _spawnType once _timeToSpawn seconds of the stage have passed
+ * RandWaveData:one mob every _intervalToSpawn seconds from _timeToSpawn on, up to _maxSpawnCount
+ * never more alive than _maxMobCountInTime and StartStage.CanSpawnMob(), never more in all than _maxSpawnCount
+ * when _maxSpawnCount mobs are killed, StageState.GameFinished
+ * _changeLabel:shows killed/_maxSpawnCount (may be left unset)
+ */
+public class StageWave : MonoBehaviour
+{
+	public ChangeLabel _changeLabel;
+	
+	private SceneWaveData _sceneWaveData;
+	private StartStage _stageScript;
+	private StageWaveData _stageWaveData;
+	private int _stage;
+	private bool _stageBegun = false;
+	private int[] _waveSpawnedCount;
+	private GameObject[] _spawnPoints;
+	private System.Collections.Generic.List<Mob01> _spawningMobs = new System.Collections.Generic.List<Mob01>();
+	
+	void Start()
+	{
+		_sceneWaveData = GetComponent<SceneWaveData>();
+		GameObject obj = GameObject.Find("StartStage");
+		if(obj) _stageScript = obj.GetComponent("StartStage") as StartStage;
+	}
+	
+	void Update()
+	{
+		if(StartStage.stageState != StartStage.StageState.Start)
+			return;
+		
+		if(!_stageBegun)
+			BeginStage();
+		if(_stageWaveData == null)
+			return;
+		
+		//mobs spawned last frame have run their Start: now they join the battle
+		foreach(Mob01 mob in _spawningMobs)
+		{
+			if(mob) mob.SetState(Mob01.State.Spawned);
+		}
+		_spawningMobs.Clear();
+		
+		float stageElapsed = Time.time - StartStage.stageTime;
+		
+		for(int i = 0;i<_stageWaveData._waveDataArray.Length;i++)
+		{
+			WaveData wave = _stageWaveData._waveDataArray[i];
+			while(stageElapsed >= wave._timeToSpawn 
+				&& _waveSpawnedCount[i] < wave._spawnCount 
+				&& CanSpawn())
+			{
+				if(!SpawnMob(wave._spawnType))
+					break;
+				_waveSpawnedCount[i]++;
+			}
+		}
+		
+		foreach(RandWaveData randWave in _stageWaveData._randWaveDataArray)
+		{
+			if(stageElapsed >= randWave._timeToSpawn 
+				&& randWave._curSpawnCount < randWave._maxSpawnCount 
+				&& (randWave._curSpawnCount == 0 || stageElapsed >= randWave._lastSpawnTime + randWave._intervalToSpawn) 
+				&& CanSpawn())
+			{
+				if(SpawnMob(randWave._spawnType))
+				{
+					randWave._curSpawnCount++;
+					randWave._lastSpawnTime = stageElapsed;
+				}
+			}
+		}
+		
+		int killedCount = StartStage.getTotalKilledMobCount();
+		if(_changeLabel)
+			_changeLabel.UpdateMobCount(killedCount);
+		if(killedCount >= _stageWaveData._maxSpawnCount)
+			_stageScript.SetStageState(StartStage.StageState.GameFinished);
+	}
+	
+	void BeginStage()
+	{
+		_stageBegun = true;
+		_stage = _stageScript.stage;
+		_stageWaveData = _sceneWaveData.getStageWaveData(_stage);
+		if(_stageWaveData == null)
+		{
+			Debug.Log("no wave data for stage " + _stage);
+			return;
+		}
+		
+		_spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint");
+		_waveSpawnedCount = new int[_stageWaveData._waveDataArray.Length];
+		foreach(RandWaveData randWave in _stageWaveData._randWaveDataArray)
+		{
+			randWave._curSpawnCount = 0;
+			randWave._lastSpawnTime = 0;
+		}
+		
+		if(_changeLabel)
+		{
+			_changeLabel.UpdateMaxMobCount(_stageWaveData._maxSpawnCount);
+			_changeLabel.UpdateMobCount(0);
+		}
+	}
+	
+	bool CanSpawn()
+	{
+		return StartStage.CanSpawnMob() 
+			&& StartStage.getCurSpawnedMobCount() < _stageWaveData._maxMobCountInTime 
+			&& StartStage.getTotalSpawnedMobCount() < _stageWaveData._maxSpawnCount;
+	}
+	
+	bool SpawnMob(WaveSpawnType type)
+	{
+		GameObject prefab = _sceneWaveData.getGameObjectOfType(type);
+		if(prefab == null || _spawnPoints.Length == 0)
+			return false;
+		
+		Transform point = _spawnPoints[Random.Range(0, _spawnPoints.Length)].transform;
+		GameObject mob = Spawner.Spawn(prefab, point.position, point.rotation);
+		Mob01 mobScript = mob.GetComponent<Mob01>();
+		mobScript.stageUpgradeAttr(_stage, _stageWaveData._mobUpgradeData);
+		mobScript.SetState(Mob01.State.Spawning);
+		_spawningMobs.Add(mobScript);
+		StartStage.AddMob(mob);
+		return true;
+	}
+}

@@ -19,7 +19,7 @@ public class ButtonChangeGun : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool tempDisplay = (stageScript.GetStageState() >= StartStage.StageState.Intro);
+		bool tempDisplay = (stageScript.GetStageState() >= StartStage.StageState.Start);
 		if(!display && tempDisplay) {
 			setDisplay(true);
 		} else if(display && !tempDisplay) {
