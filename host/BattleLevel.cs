@@ -3,19 +3,6 @@ using UnityEngine;
 // The battle levels (1 Jungle, 2 SeaBase, 3 FrontLine) as their scenes hold them: one layout, only the map's own ground differs.
 static class BattleLevel
 {
-	static GameObject Asset(GameObject go)
-	{
-		Engine.MarkAsset(go);
-		return go;
-	}
-
-	static Texture[] Texs(params string[] names)
-	{
-		Texture[] texs = new Texture[names.Length];
-		for (int i = 0; i < names.Length; i++) texs[i] = Scene.Tex(names[i]);
-		return texs;
-	}
-
 	static GameObject At(string name, Transform parent, float x, float y, float z, string tag = null)
 	{
 		GameObject go = Scene.Go(name, parent, tag);
@@ -23,13 +10,10 @@ static class BattleLevel
 		return go;
 	}
 
-	static T Trigger<T>(GameObject go, float radius) where T : Collider
+	static void Box(GameObject go, float width)
 	{
-		T c = go.AddComponent<T>();
-		c.isTrigger = true;
-		if (c is SphereCollider) (c as SphereCollider).radius = radius;
-		if (c is BoxCollider) (c as BoxCollider).size = new Vector3(radius * 2f, 1f, radius * 2f);
-		return c;
+		BoxCollider c = go.AddComponent<BoxCollider>();
+		c.size = new Vector3(width, 1f, width); c.isTrigger = true;
 	}
 
 	// A GUI element centred on the viewport point (x, y).
@@ -54,14 +38,14 @@ static class BattleLevel
 		GameObject go = Gui(name, parent, x, y, 160f, 50f, texture);
 		go.AddComponent<AudioSource>();
 		T b = go.AddComponent<T>();
-		b.textures = Texs(texture, texture + "_pressed");
+		b.textures = Catalog.Texs(texture, texture + "_pressed");
 		return b;
 	}
 
 	static GUITextureButton EventButton(string name, Transform parent, float x, float y, float w, float h, string texture, string eventName)
 	{
 		GUITextureButton b = Gui(name, parent, x, y, w, h, texture).AddComponent<GUITextureButton>();
-		b.textures = Texs(texture, texture + "_pressed");
+		b.textures = Catalog.Texs(texture, texture + "_pressed");
 		b.eventSourceName = eventName;
 		return b;
 	}
@@ -71,9 +55,9 @@ static class BattleLevel
 	{
 		GameObject go = At(name, parent, x, y, 0f);
 		DisplayNumbers dn = go.AddComponent<DisplayNumbers>();
-		dn.digits = Texs("digit0", "digit1", "digit2", "digit3", "digit4", "digit5", "digit6", "digit7", "digit8", "digit9");
+		dn.digits = Catalog.Texs("digit0", "digit1", "digit2", "digit3", "digit4", "digit5", "digit6", "digit7", "digit8", "digit9");
 		dn.blankDigit = Scene.Tex("digit_blank");
-		dn.commas = Texs("comma_blank", "comma");
+		dn.commas = Catalog.Texs("comma_blank", "comma");
 		for (int j = 0; j < digits; j++) {
 			GameObject digit = Scene.Gui("Digit" + j, go.transform, x, y, new Rect(-20f * (j + 1) - 8f * (j / 3), -14f, 20f, 28f), "digit_blank");
 			digit.tag = "Digit";
@@ -89,8 +73,8 @@ static class BattleLevel
 		SlotCD slot = go.AddComponent<SlotCD>();
 		slot.refreshDelta = 1f;
 		slot.thresholds = new float[] { 60f, 30f };
-		slot.barTextures = Texs("slot_bar_full", "slot_bar_half", "slot_bar_low");
-		slot.bgTextures = Texs("slot_bg_full", "slot_bg_half", "slot_bg_low");
+		slot.barTextures = Catalog.Texs("slot_bar_full", "slot_bar_half", "slot_bar_low");
+		slot.bgTextures = Catalog.Texs("slot_bg_full", "slot_bg_half", "slot_bg_low");
 		Custom("SlotBg", go.transform, x, y, 120f, 40f, "slot_bg_full");
 		Custom("SlotIcon", go.transform, x, y, 40f, 40f, "slot_icon_none").AddComponent<Animation>();
 		Custom("SlotBar", go.transform, x, y, 80f, 10f, "slot_bar_full");
@@ -112,7 +96,7 @@ static class BattleLevel
 		mob._mobRobotAttr = new Mob01.MobRobotAttr();
 		GameObject handle = Scene.Go("MobHandle", go.transform);
 		handle.AddComponent<MobHandle>();
-		Scene.Go("MobMesh", handle.transform).AddComponent<Renderer>();
+		Catalog.Mesh("MobMesh", handle.transform);
 		return go;
 	}
 
@@ -162,25 +146,18 @@ static class BattleLevel
 	static void Item(string name, float x, float z, StartStage.BuffType type, float value, int value2, float time, GameObject effect)
 	{
 		GameObject go = At(name, null, x, 1.7f, z, "DropDownItem");
-		Trigger<SphereCollider>(go, 1f);
+		Catalog.Sphere(go, 1f);
 		Item item = go.AddComponent<Item>();
 		item.buffType = type; item.buffValue = value; item.buffValue2 = value2; item.buffTime = time; item.playerBuffEffect = effect;
-		Scene.Go("ItemMesh", go.transform).AddComponent<Renderer>();
-	}
-
-	static GameObject BuffFx(string name)
-	{
-		GameObject go = Scene.Go(name);
-		Scene.Go("Particles", go.transform).AddComponent<ParticleEmitter>();
-		return Asset(go);
+		Catalog.Mesh("ItemMesh", go.transform);
 	}
 
 	static GameObject Terrain(string name, string tag, float x, float z, GameObject footFx)
 	{
 		GameObject go = At(name, null, x, -3.5f, z, tag);
-		Trigger<BoxCollider>(go, 4f);
+		Box(go, 8f);
 		if (footFx) go.AddComponent<FootEffect>().effect = footFx;
-		Scene.Go(name + "Mesh", go.transform).AddComponent<Renderer>();
+		Catalog.Mesh(name + "Mesh", go.transform);
 		return go;
 	}
 
@@ -223,24 +200,24 @@ static class BattleLevel
 		GameObject crate = At("Crate", At("Props", null, 6f, 1.7f, -6f).transform, 6f, 1.7f, -6f);
 		crate.AddComponent<Animation>();
 		crate.AddComponent<Props>().duration = 1f;
-		Trigger<BoxCollider>(crate, 1f);
+		Box(crate, 2f);
 		crate.AddComponent<Renderer>();
-		Item("ItemCoolDown", 8f, 8f, StartStage.BuffType.CoolDown, 1f, 1, 10f, BuffFx("BuffCoolDown"));
+		Item("ItemCoolDown", 8f, 8f, StartStage.BuffType.CoolDown, 1f, 1, 10f, Catalog.BuffFx("BuffCoolDown"));
 		Item("ItemExplode", -8f, 8f, StartStage.BuffType.Explode, 20f, 30, 1f, Catalog.CachedFx("BuffExplode", 0.5f));
-		Item("ItemFirePower", -8f, -8f, StartStage.BuffType.FirePower, 0.5f, 2, 10f, BuffFx("BuffFirePower"));
+		Item("ItemFirePower", -8f, -8f, StartStage.BuffType.FirePower, 0.5f, 2, 10f, Catalog.BuffFx("BuffFirePower"));
 
 		// the waves and their mobs
 		GameObject waves = Scene.Go("StageWave");
 		SceneWaveData data = waves.AddComponent<SceneWaveData>();
-		data._mob = Asset(Mob("Mob01", "Mob", 3, 100, 1, 4f, 0.8f, hitFx, explodeFx));
-		data._mobP = Asset(Mob("Mob01P", "Mob", 6, 200, 2, 4.5f, 0.8f, hitFx, explodeFx));
-		data._mobBoss = Asset(Mob("Boss01", "Boss", 30, 1000, 2, 2.5f, 1.5f, hitFx, explodeFx));
-		data._mobBossP = Asset(Mob("Boss01P", "Boss", 50, 2000, 3, 3f, 1.5f, hitFx, explodeFx));
-		data._mobRobotLv1 = Asset(MobRobot("MobRobotLv1", 10, 500, 1, 1f, hitFx, explodeFx, mobBooster));
-		data._mobRobotLv2 = Asset(MobRobot("MobRobotLv2", 20, 1000, 2, 2f, hitFx, explodeFx, mobBooster));
+		data._mob = Catalog.Asset(Mob("Mob01", "Mob", 3, 100, 1, 4f, 0.8f, hitFx, explodeFx));
+		data._mobP = Catalog.Asset(Mob("Mob01P", "Mob", 6, 200, 2, 4.5f, 0.8f, hitFx, explodeFx));
+		data._mobBoss = Catalog.Asset(Mob("Boss01", "Boss", 30, 1000, 2, 2.5f, 1.5f, hitFx, explodeFx));
+		data._mobBossP = Catalog.Asset(Mob("Boss01P", "Boss", 50, 2000, 3, 3f, 1.5f, hitFx, explodeFx));
+		data._mobRobotLv1 = Catalog.Asset(MobRobot("MobRobotLv1", 10, 500, 1, 1f, hitFx, explodeFx, mobBooster));
+		data._mobRobotLv2 = Catalog.Asset(MobRobot("MobRobotLv2", 20, 1000, 2, 2f, hitFx, explodeFx, mobBooster));
 		data._stageWaveDataArray = new StageWaveData[] {
-			Stage(1, 2, 4, 3, new WaveData[] { Wave(0, 2, WaveSpawnType.MOB_NORMAL) },
-				RandWave(2, 2, 3, 1, WaveSpawnType.MOB_NORMAL_P)),
+			Stage(1, 2, 5, 3, new WaveData[] { Wave(0, 2, WaveSpawnType.MOB_NORMAL) },
+				RandWave(2, 3, 3, 1, WaveSpawnType.MOB_NORMAL_P)),
 			Stage(3, 5, 6, 4, new WaveData[] { Wave(0, 2, WaveSpawnType.MOB_NORMAL_P), Wave(6, 1, WaveSpawnType.MOB_BOSS) },
 				RandWave(3, 3, 4, 1, WaveSpawnType.MOB_ROBOT_LV1)),
 			Stage(6, 30, 8, 5, new WaveData[] { Wave(0, 2, WaveSpawnType.MOB_NORMAL), Wave(5, 1, WaveSpawnType.MOB_BOSS_P) },
@@ -275,18 +252,20 @@ static class BattleLevel
 		GameObject slot2 = Slot("SlotCD2", null, 0.08f, 0.74f);
 		slot2.AddComponent<ShoulderGunRCDLabel>();
 		SlotTextures slotTex = Scene.Go("SlotTextures").AddComponent<SlotTextures>();
-		slotTex.machineGunFrontTextures = Texs("icon_mg_front", "icon_mg_front_half", "icon_mg_front_low");
-		slotTex.machineGunSideTextures = Texs("icon_mg_side", "icon_mg_side_half", "icon_mg_side_low");
-		slotTex.shotGunFrontTextures = Texs("icon_shotgun_front", "icon_shotgun_front_half", "icon_shotgun_front_low");
-		slotTex.shotGunSideTextures = Texs("icon_shotgun_side", "icon_shotgun_side_half", "icon_shotgun_side_low");
-		slotTex.laserGunFrontTextures = Texs("icon_laser_front", "icon_laser_front_half", "icon_laser_front_low");
-		slotTex.laserGunSideTextures = Texs("icon_laser_side", "icon_laser_side_half", "icon_laser_side_low");
-		slotTex.launcherFrontTextures = Texs("icon_launcher_front", "icon_launcher_front_half", "icon_launcher_front_low");
-		slotTex.launcherSideTextures = Texs("icon_launcher_side", "icon_launcher_side_half", "icon_launcher_side_low");
+		slotTex.machineGunFrontTextures = Catalog.Texs("icon_mg_front", "icon_mg_front_half", "icon_mg_front_low");
+		slotTex.machineGunSideTextures = Catalog.Texs("icon_mg_side", "icon_mg_side_half", "icon_mg_side_low");
+		slotTex.shotGunFrontTextures = Catalog.Texs("icon_shotgun_front", "icon_shotgun_front_half", "icon_shotgun_front_low");
+		slotTex.shotGunSideTextures = Catalog.Texs("icon_shotgun_side", "icon_shotgun_side_half", "icon_shotgun_side_low");
+		slotTex.laserGunFrontTextures = Catalog.Texs("icon_laser_front", "icon_laser_front_half", "icon_laser_front_low");
+		slotTex.laserGunSideTextures = Catalog.Texs("icon_laser_side", "icon_laser_side_half", "icon_laser_side_low");
+		slotTex.launcherFrontTextures = Catalog.Texs("icon_launcher_front", "icon_launcher_front_half", "icon_launcher_front_low");
+		slotTex.launcherSideTextures = Catalog.Texs("icon_launcher_side", "icon_launcher_side_half", "icon_launcher_side_low");
 
 		GUITextureButton useShoulderGun = EventButton("ButtonUseShoulderGun", null, 0.75f, 0.45f, 80f, 80f, "btn_shouldergun", "useShoulderGun");
 		useShoulderGun.gameObject.AddComponent<CustomGUITexture>();
+		// the change-gun button shows the equipped weapon's own texture, so it has no pressed textures of its own
 		GUITextureButton changeGun = EventButton("ButtonChangeGun", null, 0.88f, 0.45f, 80f, 80f, "btn_changegun", "changeGun");
+		changeGun.textures = new Texture[0];
 		changeGun.gameObject.AddComponent<CustomGUITexture>();
 		changeGun.gameObject.AddComponent<ButtonChangeGun>();
 
@@ -299,7 +278,7 @@ static class BattleLevel
 		GameObject confirm = Scene.Go("QuitGamePane");
 		Pause2Label sure = Custom("Pause2Label", confirm.transform, 0.5f, 0.6f, 300f, 50f, "label_sure_restart").AddComponent<Pause2Label>();
 		sure.guiTexture.enabled = false;
-		sure.textures = Texs("label_sure_restart", "label_sure_quit");
+		sure.textures = Catalog.Texs("label_sure_restart", "label_sure_quit");
 		sure.rects = new Rect[] { new Rect(-150f, -25f, 300f, 50f), new Rect(-130f, -25f, 260f, 50f) };
 		Button<StageYesButton>("StageYesButton", confirm.transform, 0.4f, 0.45f, "btn_yes").guiTexture.enabled = false;
 		Button<StageNoButton>("StageNoButton", confirm.transform, 0.6f, 0.45f, "btn_no").guiTexture.enabled = false;
@@ -339,8 +318,8 @@ static class BattleLevel
 		ss.slot1 = slot1;
 		ss.slot2 = slot2;
 		ss.displayScore = score;
-		ss.robotSelection = Asset(Catalog.RobotSelection());
-		ss.ironSlaysMain = Asset(Catalog.IronSlaysMain());
+		ss.robotSelection = Catalog.Asset(Catalog.RobotSelection());
+		ss.ironSlaysMain = Catalog.Asset(Catalog.IronSlaysMain());
 		ss.stage = 1;
 		ss.subWeaponAId = -1;
 		ss.subWeaponBId = -1;

@@ -4,13 +4,13 @@ using UnityEngine;
 // (parts, levels, achievements, item-mall products, and the prefabs they reference) and IronSlaysMain.
 static class Catalog
 {
-	static GameObject Asset(GameObject go)
+	public static GameObject Asset(GameObject go)
 	{
 		Engine.MarkAsset(go);
 		return go;
 	}
 
-	static Texture[] Texs(params string[] names)
+	public static Texture[] Texs(params string[] names)
 	{
 		Texture[] texs = new Texture[names.Length];
 		for (int i = 0; i < names.Length; i++) texs[i] = Scene.Tex(names[i]);
@@ -25,7 +25,7 @@ static class Catalog
 	}
 
 	// A visible part: a child that holds a renderer.
-	static GameObject Mesh(string name, Transform parent, float x = 0f, float y = 0f, float z = 0f)
+	public static GameObject Mesh(string name, Transform parent, float x = 0f, float y = 0f, float z = 0f)
 	{
 		GameObject go = At(name, parent, x, y, z).gameObject;
 		go.AddComponent<Renderer>();
@@ -64,6 +64,12 @@ static class Catalog
 		Mesh("RobotMesh", spine);
 	}
 
+	public static void Sphere(GameObject go, float radius)
+	{
+		SphereCollider c = go.AddComponent<SphereCollider>();
+		c.radius = radius; c.isTrigger = true;
+	}
+
 	static GameObject Particles(string name, Transform parent)
 	{
 		GameObject go = At(name, parent, 0f, 0f, 0f).gameObject;
@@ -92,7 +98,7 @@ static class Catalog
 	}
 
 	// A buff effect that follows the robot while the buff lasts.
-	static GameObject BuffFx(string name)
+	public static GameObject BuffFx(string name)
 	{
 		GameObject go = Scene.Go(name);
 		Particles("Particles", go.transform);
@@ -104,8 +110,7 @@ static class Catalog
 		GameObject go = Scene.Go(name, null, "Bullet");
 		Bullet b = go.AddComponent<Bullet>();
 		b.bulletType = type; b.bulletSpeed = speed; b.maxDist = maxDist; b.power = power;
-		SphereCollider c = go.AddComponent<SphereCollider>();
-		c.radius = 0.3f; c.isTrigger = true;
+		Sphere(go, 0.3f);
 		Mesh("BulletMesh", go.transform);
 		return Asset(go);
 	}
@@ -117,10 +122,9 @@ static class Catalog
 		GameObject rocket = At("Rocket", go.transform, 0f, 0f, 0f, "Bullet").gameObject;
 		Bullet b = rocket.AddComponent<Bullet>();
 		b.launcher = true; b.launcherRange = 5; b.power = 2; b.bulletSpeed = 0f; b.maxDist = 30f;
-		b.addedForce = new Vector3(0f, 150f, 900f); b.downMagnitude = -10f; b.bulletExplodePrefab = explode;
+		b.addedForce = new Vector3(0f, 0f, 600f); b.downMagnitude = -4f; b.bulletExplodePrefab = explode;
 		rocket.AddComponent<Rigidbody>();
-		SphereCollider c = rocket.AddComponent<SphereCollider>();
-		c.radius = 0.4f; c.isTrigger = true;
+		Sphere(rocket, 0.4f);
 		Mesh("RocketMesh", rocket.transform);
 		return Asset(go);
 	}
@@ -163,8 +167,7 @@ static class Catalog
 		if (sea) Particles("Splash", At("SeaEffect", go.transform, 0f, -0.5f, -0.3f));
 		GameObject hit = At("BoosterCollider", go.transform, 0f, 0f, 0f, "Booster").gameObject;
 		hit.AddComponent<BoosterCollider>();
-		SphereCollider c = hit.AddComponent<SphereCollider>();
-		c.radius = 0.5f; c.isTrigger = true;
+		Sphere(hit, 0.5f);
 		return Asset(go);
 	}
 
@@ -182,8 +185,7 @@ static class Catalog
 		Bones(go);
 		GameObject foot = At("Foot", go.transform, 0f, -1.5f, 0f).gameObject;
 		foot.AddComponent<HitGround>();
-		SphereCollider c = foot.AddComponent<SphereCollider>();
-		c.radius = 0.5f; c.isTrigger = true;
+		Sphere(foot, 0.5f);
 		return Asset(go);
 	}
 
@@ -407,7 +409,7 @@ static class Catalog
 			Ach(global::RobotSelection.AchType.PurchaseItemMall, anyMap, anyMethod, anyTarget, 1, 1000, "itemmall1"),
 		};
 		rs.itemmallArray = new RobotSelection.ItemMallProductProperty[] {
-			Product("bodytitan", "Titan", 2.99f, false),
+			Product("bodytitan", "Titan", 0.99f, false),
 			Product("mainbazooka", "Bazooka", 1.99f, false),
 			Product("coretitan", "Titan Core", 1.99f, false),
 			Product("money150000", "$150000", 0.99f, true),

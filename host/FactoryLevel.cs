@@ -56,10 +56,11 @@ static class FactoryLevel
 		Label<NewChooseRobotTitle>("SelectionBg", null, 520, -300, 420, 290, "selection_bg");
 		Slide<NewChooseBodyButton>("BodyButton", 0.80f, "body_button");
 		Slide<NewChooseBoosterButton>("BoosterButton", 0.68f, "booster_button");
-		Slide<NewChooseSubBButton>("SubWeaponBButton", 0.56f, "sub_weapon_b_button");
+		// the slot-gated categories light (textures[1]) while the booster has the slots, else stay locked (textures[0])
+		Slide<NewChooseSubBButton>("SubWeaponBButton", 0.56f, "sub_weapon_b_button").textures = Texs("sub_weapon_b_button_locked", "sub_weapon_b_button");
 		Slide<NewChooseMainButton>("MainWeaponButton", 0.80f, "main_weapon_button");
-		Slide<NewChooseSubAButton>("SubWeaponAButton", 0.68f, "sub_weapon_a_button");
-		Slide<NewChooseCoreButton>("CoreButton", 0.56f, "core_button");
+		Slide<NewChooseSubAButton>("SubWeaponAButton", 0.68f, "sub_weapon_a_button").textures = Texs("sub_weapon_a_button_locked", "sub_weapon_a_button");
+		Slide<NewChooseCoreButton>("CoreButton", 0.56f, "core_button").textures = Texs("core_button_locked", "core_button");
 		NewChooseBuyButton buy = Slide<NewChooseBuyButton>("BuyMoneyButton", 0.30f, "buy_money150000_button");
 		buy.robotUndefinedState = true;
 		buy.buyProductIdentifier = "money150000";
@@ -275,7 +276,9 @@ static class FactoryLevel
 
 	static void AutoAim(string name, bool on, float x)
 	{
-		AutoAimButton b = Button<AutoAimButton>(name, null, x, 250, 200, 120, on ? "auto_aim_on" : "auto_aim_off");
+		string texture = on ? "auto_aim_on" : "auto_aim_off";
+		AutoAimButton b = Label<AutoAimButton>(name, null, x, 250, 200, 120, texture);
+		b.textures = Texs(texture, texture + "_chosen");	// the chosen one shows textures[1]
 		b.on = on;
 		b.dimColor = 0x33;
 		b.brightColor = 0x80;

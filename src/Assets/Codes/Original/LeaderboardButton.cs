@@ -73,7 +73,7 @@ public class LeaderboardButton : CustomButtonTextures
 		if(!IronSlaysMain.isLite){//Liteでリーダーボードを非表示
 			if (GameCenterBinding.isPlayerAuthenticated())
 			{
-				GameCenterBinding.showLeaderboardWithTimeScopeAndLeaderboard(GameCenterLeaderboardTimeScope.AllTime,"com.albelix.armorslays.totalscore");
+				GameCenterBinding.showLeaderboardWithTimeScopeAndLeaderboard(GameCenterLeaderboardTimeScope.AllTime,ItemMallManager.productPrefix + "totalscore");
 			}
 			else {
 				GameCenterBinding.authenticateLocalPlayer();

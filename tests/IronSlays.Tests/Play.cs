@@ -1,0 +1,22 @@
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+// Plays the game through the start program, as a player would: a level, then commands.
+static class Play
+{
+	public static string Start(int level = 0, string prefs = null, RuntimePlatform platform = RuntimePlatform.Android)
+	{
+		if (prefs == null) prefs = Path.GetTempFileName();
+		Host.Start(level, prefs, platform);
+		return prefs;
+	}
+
+	// Runs the commands and returns the last `show` after them.
+	public static string Do(params string[] commands)
+	{
+		StringBuilder said = new StringBuilder();
+		foreach (string c in commands) said.AppendLine(Host.Command(c));
+		return Host.Show();
+	}
+}
