@@ -2,9 +2,36 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The save that every job rests on: IronSlaysMain's game line in PlayerPrefs with its checksum.
-public class SaveTests
+// Jobs 1 and 2: launch, title and the save every job rests on (IronSlaysMain's line in PlayerPrefs with its checksum),
+// then Start to the factory.
+public class LaunchTests
 {
+	[Fact]
+	public void TitleShowsAndASaveLoadsBack()
+	{
+		string prefs = Play.Start();
+		string title = Play.Do("show");
+		Assert.Contains("StartButton: start_button", title);
+		Assert.Contains("Logo: logo", title);
+		Assert.Contains("factory Open", title);
+
+		IronSlaysMain.money = 1500;
+		Play.Do("wait 21");
+		Play.Start(0, prefs);
+		Assert.Equal(1500, IronSlaysMain.money);
+		Assert.Contains("money 1500, energy 3", Play.Do("show"));
+	}
+
+	[Fact]
+	public void StartGoesToTheFactory()
+	{
+		Play.Start();
+		string factory = Play.Do("click StartButton", "wait 6");
+		Assert.Contains("factory ChooseRobot", factory);
+		Assert.Contains("BodyButton: body_button", factory);
+		Assert.DoesNotContain("StartButton: start_button", factory);
+	}
+
 	[Fact]
 	public void NewGameIsSavedAndATamperedSaveIsRefused()
 	{
