@@ -119,9 +119,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			List<GameObject> all = new List<GameObject>(scene);
-			all.AddRange(assets);
-			foreach (GameObject go in all) Wipe(go);
+			// scene objects go as when the player ends (OnDisable, OnDestroy); assets just go
+			foreach (GameObject go in new List<GameObject>(scene)) Destroy(go);
+			foreach (GameObject go in assets) Wipe(go);
 			scene.Clear(); assets.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear(); delayedDestroys.Clear();
 			urls.Clear(); labels.Clear(); guiLabels.Clear();
 			PlayerPrefs.Load(null);
