@@ -12,7 +12,7 @@ public class AutoAim : MonoBehaviour {
 
 	public void FindClosetTarget() {
 		
-		if (!target || !GameObject.Find( target.name ) ) {
+		if (!target || !target.active || !GameObject.Find( target.name ) ) {
 			// auto aim
 			GameObject[] mobs = GameObject.FindGameObjectsWithTag( "Mob" );
 			GameObject[] bosses = GameObject.FindGameObjectsWithTag( "Boss" );

@@ -24,7 +24,7 @@ public class CameraRelativeControl : MonoBehaviour {
 	}
 
 	void Update () {
-		if (stageState != "Start") return;
+		if (stageState != "Start" || Time.deltaTime == 0) return;	//not while paused (time stopped)
 
 		//the camera's frame, flattened on the ground
 		Vector3 camForward = Vector3.forward;
