@@ -77,7 +77,7 @@ public static class Host
 	{
 		GameObject found = null;
 		foreach (GameObject go in Engine.SceneObjects) {
-			if (go == null || !(go.name == name || PathOf(go.transform).EndsWith("/" + name))) continue;
+			if (go == null || !("/" + PathOf(go.transform)).EndsWith("/" + name)) continue;
 			if (go.active && go.guiTexture != null && go.guiTexture.enabled) return go;
 			if (found == null || (go.active && !found.active)) found = go;
 		}

@@ -227,7 +227,7 @@ public class Player : MonoBehaviour {
 	
 	public void SetBuff(StartStage.BuffType type, float buffValue, float buffTime, GameObject buffEffect, int buffValue2) {
 		//disable active buff
-		if (buff == StartStage.BuffType.FirePower) {
+		if (buff == StartStage.BuffType.CoolDown) {
 			ShoulderGunRShooting shooting1 = (ShoulderGunRShooting)gameObject.GetComponent("ShoulderGunRShooting");
 			if (shooting1)
 				shooting1.SetCoolDownMode(ShoulderGunShooting.CoolDownMode.Active);
@@ -245,7 +245,7 @@ public class Player : MonoBehaviour {
 		if (buff > StartStage.BuffType.Undefined) {
 			buffStartTime = Time.time;
 			
-			if (buff == StartStage.BuffType.FirePower) {
+			if (buff == StartStage.BuffType.CoolDown) {
 				ShoulderGunRShooting shooting1 = (ShoulderGunRShooting)gameObject.GetComponent("ShoulderGunRShooting");
 				if (shooting1)
 					shooting1.SetCoolDownMode(ShoulderGunShooting.CoolDownMode.Full);
