@@ -38,14 +38,14 @@ static class BattleLevel
 		GameObject go = Gui(name, parent, x, y, 160f, 50f, texture);
 		go.AddComponent<AudioSource>();
 		T b = go.AddComponent<T>();
-		b.textures = Catalog.Texs(texture, texture + "_pressed");
+		b.textures = Scene.Texs(texture, texture + "_pressed");
 		return b;
 	}
 
 	static GUITextureButton EventButton(string name, Transform parent, float x, float y, float w, float h, string texture, string eventName)
 	{
 		GUITextureButton b = Gui(name, parent, x, y, w, h, texture).AddComponent<GUITextureButton>();
-		b.textures = Catalog.Texs(texture, texture + "_pressed");
+		b.textures = Scene.Texs(texture, texture + "_pressed");
 		b.eventSourceName = eventName;
 		return b;
 	}
@@ -55,9 +55,9 @@ static class BattleLevel
 	{
 		GameObject go = At(name, parent, x, y, 0f);
 		DisplayNumbers dn = go.AddComponent<DisplayNumbers>();
-		dn.digits = Catalog.Texs("digit0", "digit1", "digit2", "digit3", "digit4", "digit5", "digit6", "digit7", "digit8", "digit9");
+		dn.digits = Scene.Texs("digit0", "digit1", "digit2", "digit3", "digit4", "digit5", "digit6", "digit7", "digit8", "digit9");
 		dn.blankDigit = Scene.Tex("digit_blank");
-		dn.commas = Catalog.Texs("comma_blank", "comma");
+		dn.commas = Scene.Texs("comma_blank", "comma");
 		for (int j = 0; j < digits; j++) {
 			GameObject digit = Scene.Gui("Digit" + j, go.transform, x, y, new Rect(-20f * (j + 1) - 8f * (j / 3), -14f, 20f, 28f), "digit_blank");
 			digit.tag = "Digit";
@@ -73,8 +73,8 @@ static class BattleLevel
 		SlotCD slot = go.AddComponent<SlotCD>();
 		slot.refreshDelta = 1f;
 		slot.thresholds = new float[] { 60f, 30f };
-		slot.barTextures = Catalog.Texs("slot_bar_full", "slot_bar_half", "slot_bar_low");
-		slot.bgTextures = Catalog.Texs("slot_bg_full", "slot_bg_half", "slot_bg_low");
+		slot.barTextures = Scene.Texs("slot_bar_full", "slot_bar_half", "slot_bar_low");
+		slot.bgTextures = Scene.Texs("slot_bg_full", "slot_bg_half", "slot_bg_low");
 		Custom("SlotBg", go.transform, x, y, 120f, 40f, "slot_bg_full");
 		Custom("SlotIcon", go.transform, x, y, 40f, 40f, "slot_icon_none").AddComponent<Animation>();
 		Custom("SlotBar", go.transform, x, y, 80f, 10f, "slot_bar_full");
@@ -252,14 +252,14 @@ static class BattleLevel
 		GameObject slot2 = Slot("SlotCD2", null, 0.08f, 0.74f);
 		slot2.AddComponent<ShoulderGunRCDLabel>();
 		SlotTextures slotTex = Scene.Go("SlotTextures").AddComponent<SlotTextures>();
-		slotTex.machineGunFrontTextures = Catalog.Texs("icon_mg_front", "icon_mg_front_half", "icon_mg_front_low");
-		slotTex.machineGunSideTextures = Catalog.Texs("icon_mg_side", "icon_mg_side_half", "icon_mg_side_low");
-		slotTex.shotGunFrontTextures = Catalog.Texs("icon_shotgun_front", "icon_shotgun_front_half", "icon_shotgun_front_low");
-		slotTex.shotGunSideTextures = Catalog.Texs("icon_shotgun_side", "icon_shotgun_side_half", "icon_shotgun_side_low");
-		slotTex.laserGunFrontTextures = Catalog.Texs("icon_laser_front", "icon_laser_front_half", "icon_laser_front_low");
-		slotTex.laserGunSideTextures = Catalog.Texs("icon_laser_side", "icon_laser_side_half", "icon_laser_side_low");
-		slotTex.launcherFrontTextures = Catalog.Texs("icon_launcher_front", "icon_launcher_front_half", "icon_launcher_front_low");
-		slotTex.launcherSideTextures = Catalog.Texs("icon_launcher_side", "icon_launcher_side_half", "icon_launcher_side_low");
+		slotTex.machineGunFrontTextures = Scene.Texs("icon_mg_front", "icon_mg_front_half", "icon_mg_front_low");
+		slotTex.machineGunSideTextures = Scene.Texs("icon_mg_side", "icon_mg_side_half", "icon_mg_side_low");
+		slotTex.shotGunFrontTextures = Scene.Texs("icon_shotgun_front", "icon_shotgun_front_half", "icon_shotgun_front_low");
+		slotTex.shotGunSideTextures = Scene.Texs("icon_shotgun_side", "icon_shotgun_side_half", "icon_shotgun_side_low");
+		slotTex.laserGunFrontTextures = Scene.Texs("icon_laser_front", "icon_laser_front_half", "icon_laser_front_low");
+		slotTex.laserGunSideTextures = Scene.Texs("icon_laser_side", "icon_laser_side_half", "icon_laser_side_low");
+		slotTex.launcherFrontTextures = Scene.Texs("icon_launcher_front", "icon_launcher_front_half", "icon_launcher_front_low");
+		slotTex.launcherSideTextures = Scene.Texs("icon_launcher_side", "icon_launcher_side_half", "icon_launcher_side_low");
 
 		GUITextureButton useShoulderGun = EventButton("ButtonUseShoulderGun", null, 0.75f, 0.45f, 80f, 80f, "btn_shouldergun", "useShoulderGun");
 		useShoulderGun.gameObject.AddComponent<CustomGUITexture>();
@@ -278,7 +278,7 @@ static class BattleLevel
 		GameObject confirm = Scene.Go("QuitGamePane");
 		Pause2Label sure = Custom("Pause2Label", confirm.transform, 0.5f, 0.6f, 300f, 50f, "label_sure_restart").AddComponent<Pause2Label>();
 		sure.guiTexture.enabled = false;
-		sure.textures = Catalog.Texs("label_sure_restart", "label_sure_quit");
+		sure.textures = Scene.Texs("label_sure_restart", "label_sure_quit");
 		sure.rects = new Rect[] { new Rect(-150f, -25f, 300f, 50f), new Rect(-130f, -25f, 260f, 50f) };
 		Button<StageYesButton>("StageYesButton", confirm.transform, 0.4f, 0.45f, "btn_yes").guiTexture.enabled = false;
 		Button<StageNoButton>("StageNoButton", confirm.transform, 0.6f, 0.45f, "btn_no").guiTexture.enabled = false;

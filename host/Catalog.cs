@@ -10,13 +10,6 @@ static class Catalog
 		return go;
 	}
 
-	public static Texture[] Texs(params string[] names)
-	{
-		Texture[] texs = new Texture[names.Length];
-		for (int i = 0; i < names.Length; i++) texs[i] = Scene.Tex(names[i]);
-		return texs;
-	}
-
 	static Transform At(string name, Transform parent, float x, float y, float z, string tag = null)
 	{
 		Transform t = Scene.Go(name, parent, tag).transform;
@@ -203,7 +196,7 @@ static class Catalog
 	static RobotSelection.AttrBody Body(string name, GameObject hitFx, GameObject explodeFx, int enabledLevel, params RobotSelection.LevelUpAttr[] levels)
 	{
 		RobotSelection.AttrBody a = new RobotSelection.AttrBody();
-		a.textures = Texs("slot_body_" + name);
+		a.textures = Scene.Texs("slot_body_" + name);
 		a.subTitleTexture = Scene.Tex("title_body_" + name);
 		a.displayBody = Display(name);
 		a.body = Robot(name, hitFx, explodeFx);
@@ -216,7 +209,7 @@ static class Catalog
 	static RobotSelection.AttrBooster BoosterAttr(string name, Booster.BoosterType type, int enabledLevel, params RobotSelection.LevelUpAttr[] levels)
 	{
 		RobotSelection.AttrBooster a = new RobotSelection.AttrBooster();
-		a.textures = Texs("slot_booster_" + name);
+		a.textures = Scene.Texs("slot_booster_" + name);
 		a.subTitleTexture = Scene.Tex("title_booster_" + name);
 		a.booster = Booster("Booster" + name, type, type == global::Booster.BoosterType.Sea);
 		a.type = type;
@@ -236,7 +229,7 @@ static class Catalog
 		RobotSelection.SwordProperty[] swords, int enabledLevel, params RobotSelection.LevelUpAttr[] levels)
 	{
 		RobotSelection.AttrMainWeapon a = new RobotSelection.AttrMainWeapon();
-		a.textures = Texs("slot_main_" + name);
+		a.textures = Scene.Texs("slot_main_" + name);
 		a.subTitleTexture = Scene.Tex("title_main_" + name);
 		a.changeGunBtnTexture = Scene.Tex("btn_changegun_" + name);
 		a.gun = gun; a.gunProperty = gunAttr; a.swordProperty = swords;
@@ -249,7 +242,7 @@ static class Catalog
 	static RobotSelection.AttrSubWeaponA SubA(string name, GameObject gun, RobotSelection.GunAttrProperty gunAttr, Gun.GunType type1, Gun.GunDir type2, params RobotSelection.LevelUpAttr[] levels)
 	{
 		RobotSelection.AttrSubWeaponA a = new RobotSelection.AttrSubWeaponA();
-		a.textures = Texs("slot_subA_" + name);
+		a.textures = Scene.Texs("slot_subA_" + name);
 		a.subTitleTexture = Scene.Tex("title_subA_" + name);
 		a.subWeapon = gun; a.gunProperty = gunAttr; a.type1 = type1; a.type2 = type2;
 		a.levelUpAttr = levels;
@@ -259,7 +252,7 @@ static class Catalog
 	static RobotSelection.AttrSubWeaponB SubB(string name, GameObject gun, RobotSelection.GunAttrProperty gunAttr, Gun.GunType type1, Gun.GunDir type2, params RobotSelection.LevelUpAttr[] levels)
 	{
 		RobotSelection.AttrSubWeaponB a = new RobotSelection.AttrSubWeaponB();
-		a.textures = Texs("slot_subB_" + name);
+		a.textures = Scene.Texs("slot_subB_" + name);
 		a.subTitleTexture = Scene.Tex("title_subB_" + name);
 		a.subWeapon = gun; a.gunProperty = gunAttr; a.type1 = type1; a.type2 = type2;
 		a.levelUpAttr = levels;
@@ -269,7 +262,7 @@ static class Catalog
 	static RobotSelection.AttrCore CoreAttr(string name, params RobotSelection.LevelUpAttr[] levels)
 	{
 		RobotSelection.AttrCore a = new RobotSelection.AttrCore();
-		a.textures = Texs("slot_core_" + name);
+		a.textures = Scene.Texs("slot_core_" + name);
 		a.subTitleTexture = Scene.Tex("title_core_" + name);
 		a.levelUpAttr = levels;
 		return a;
@@ -278,7 +271,7 @@ static class Catalog
 	static RobotSelection.SpecIcon Spec(RobotSelection.SpecIconType type, params string[] textures)
 	{
 		RobotSelection.SpecIcon s = new RobotSelection.SpecIcon();
-		s.specIconType = type; s.textures = Texs(textures);
+		s.specIconType = type; s.textures = Scene.Texs(textures);
 		return s;
 	}
 

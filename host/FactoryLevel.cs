@@ -9,7 +9,7 @@ static class FactoryLevel
 
 	public static void Build()
 	{
-		digits = Texs("digit0", "digit1", "digit2", "digit3", "digit4", "digit5", "digit6", "digit7", "digit8", "digit9");
+		digits = Scene.Texs("digit0", "digit1", "digit2", "digit3", "digit4", "digit5", "digit6", "digit7", "digit8", "digit9");
 
 		// kept across levels once made (DontDestroyOnLoad); IronSlaysMain's Awake finds RobotSelection by tag
 		GameObject robotSelection = GameObject.FindWithTag("RobotSelection");
@@ -25,7 +25,7 @@ static class FactoryLevel
 
 		// the factory: its Start sets the USD label up (made before it); its Update comes before the buttons' that read its state
 		USDLabel usd = Label<USDLabel>("USDLabel", null, 600, 160, 100, 40, "usd_0.99");
-		usd.textureArray = Texs("usd_0.99", "usd_1.99");
+		usd.textureArray = Scene.Texs("usd_0.99", "usd_1.99");
 		usd.gameObject.AddComponent<Money>().isCost = true;
 		GameObject factory = Scene.Go("StartFactory");
 		factory.AddComponent<AudioSource>();
@@ -57,10 +57,10 @@ static class FactoryLevel
 		Slide<NewChooseBodyButton>("BodyButton", 0.80f, "body_button");
 		Slide<NewChooseBoosterButton>("BoosterButton", 0.68f, "booster_button");
 		// the slot-gated categories light (textures[1]) while the booster has the slots, else stay locked (textures[0])
-		Slide<NewChooseSubBButton>("SubWeaponBButton", 0.56f, "sub_weapon_b_button").textures = Texs("sub_weapon_b_button_locked", "sub_weapon_b_button");
+		Slide<NewChooseSubBButton>("SubWeaponBButton", 0.56f, "sub_weapon_b_button").textures = Scene.Texs("sub_weapon_b_button_locked", "sub_weapon_b_button");
 		Slide<NewChooseMainButton>("MainWeaponButton", 0.80f, "main_weapon_button");
-		Slide<NewChooseSubAButton>("SubWeaponAButton", 0.68f, "sub_weapon_a_button").textures = Texs("sub_weapon_a_button_locked", "sub_weapon_a_button");
-		Slide<NewChooseCoreButton>("CoreButton", 0.56f, "core_button").textures = Texs("core_button_locked", "core_button");
+		Slide<NewChooseSubAButton>("SubWeaponAButton", 0.68f, "sub_weapon_a_button").textures = Scene.Texs("sub_weapon_a_button_locked", "sub_weapon_a_button");
+		Slide<NewChooseCoreButton>("CoreButton", 0.56f, "core_button").textures = Scene.Texs("core_button_locked", "core_button");
 		NewChooseBuyButton buy = Slide<NewChooseBuyButton>("BuyMoneyButton", 0.30f, "buy_money150000_button");
 		buy.robotUndefinedState = true;
 		buy.buyProductIdentifier = "money150000";
@@ -111,7 +111,7 @@ static class FactoryLevel
 
 		// the buy / upgrade pane
 		Transform pane = Scene.Go("BuyPane").transform;
-		pane.gameObject.AddComponent<NewBuyPane>().labelTexture = Texs("label_armor", "label_power", "label_speed", "label_slot", "label_sword", "label_level");
+		pane.gameObject.AddComponent<NewBuyPane>().labelTexture = Scene.Texs("label_armor", "label_power", "label_speed", "label_slot", "label_sword", "label_level");
 		Px("BuyPaneBg", pane, 280, 180, 400, 280, "buy_pane");
 		Button<GUITextureButton>("OKButton", pane, 300, 190, 140, 50, "buy_ok_button").eventSourceName = "OK";
 		Button<GUITextureButton>("BackButton", pane, 520, 190, 140, 50, "buy_back_button").eventSourceName = "Back";
@@ -132,7 +132,7 @@ static class FactoryLevel
 		GameObject[] achSlots = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
 			AchDisplaySlot slot = Label<AchDisplaySlot>("AchDisplaySlot" + i, null, 20 + 310 * i, 150, 300, 380, "ach_slot");
-			slot.achieved = Texs("ach_locked", "ach_achieved");
+			slot.achieved = Scene.Texs("ach_locked", "ach_achieved");
 			slot.id = i;
 			Label<AchDisplayItem>("AchIcon", slot.transform, 110 + 310 * i, 420, 100, 100, null);
 			Label<AchDisplayItem>("AchDesc", slot.transform, 40 + 310 * i, 250, 260, 150, null);
@@ -149,7 +149,7 @@ static class FactoryLevel
 		}
 		Label<MapSlotLight>("MapSlotLight", null, 140, 110, 320, 160, "map_slot_light");
 		EarthIcon earth = Label<EarthIcon>("EarthIcon", null, 560, 160, 300, 300, "earth_jungle");
-		earth.earthTextures = Texs("earth_jungle", "earth_seabase", "earth_frontline");
+		earth.earthTextures = Scene.Texs("earth_jungle", "earth_seabase", "earth_frontline");
 		Label<EarthLight>("EarthLight", null, 540, 140, 340, 340, "earth_light");
 		// the earth point and the map line place themselves from the top left corner
 		EarthPoint point = Label<EarthPoint>("EarthPoint", null, 650, -340, 20, 20, "earth_point");
@@ -158,7 +158,7 @@ static class FactoryLevel
 		point.gameObject.AddComponent<CustomGUITexture>();
 		MapLine line = Label<MapLine>("MapLine", null, 450, -320, 200, 10, "map_line_jungle");
 		line.transform.position = new Vector3(0f, 1f, 0f);
-		line.lineTextures = Texs("map_line_jungle", "map_line_seabase", "map_line_frontline");
+		line.lineTextures = Scene.Texs("map_line_jungle", "map_line_seabase", "map_line_frontline");
 		line.linePos = new Vector2(450f, 310f);
 		line.gameObject.AddComponent<CustomGUITexture>();
 		UnlockMap("UnlockSeaBase", StartFactory.ChooseMapType.SeaBase);
@@ -193,7 +193,7 @@ static class FactoryLevel
 		f.unlockRobot = unlockRobot.guiTexture;
 		f.levelDisplay = levelDisplay.gameObject;
 		f.tmpMapType = StartFactory.ChooseMapType.Jungle;
-		f.mapTextures = Texs("map_jungle", "map_seabase", "map_frontline");
+		f.mapTextures = Scene.Texs("map_jungle", "map_seabase", "map_frontline");
 		f.mapSlots = mapSlots;
 		f.earthIcon = earth.guiTexture;
 		f.earthPoint = point.guiTexture;
@@ -201,13 +201,6 @@ static class FactoryLevel
 		f.factoryStage = stage.transform;
 		f.stageRotateAngle = 5f;
 		f.achDisplaySlots = achSlots;
-	}
-
-	static Texture[] Texs(params string[] names)
-	{
-		Texture[] t = new Texture[names.Length];
-		for (int i = 0; i < names.Length; i++) t[i] = Scene.Tex(names[i]);
-		return t;
 	}
 
 	static GameObject Px(string name, Transform parent, float x, float y, float w, float h, string texture)
@@ -278,7 +271,7 @@ static class FactoryLevel
 	{
 		string texture = on ? "auto_aim_on" : "auto_aim_off";
 		AutoAimButton b = Label<AutoAimButton>(name, null, x, 250, 200, 120, texture);
-		b.textures = Texs(texture, texture + "_chosen");	// the chosen one shows textures[1]
+		b.textures = Scene.Texs(texture, texture + "_chosen");	// the chosen one shows textures[1]
 		b.on = on;
 		b.dimColor = 0x33;
 		b.brightColor = 0x80;

@@ -11,6 +11,13 @@ static class Scene
 		return tex;
 	}
 
+	public static Texture[] Texs(params string[] names)
+	{
+		Texture[] texs = new Texture[names.Length];
+		for (int i = 0; i < names.Length; i++) texs[i] = Tex(names[i]);
+		return texs;
+	}
+
 	public static GameObject Go(string name, Transform parent = null, string tag = null)
 	{
 		GameObject go = new GameObject(name);
