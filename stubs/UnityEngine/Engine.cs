@@ -474,14 +474,24 @@ namespace UnityEngine
 		// Fields as Unity serializes them: engine data always; the game's public and [SerializeField] fields of serializable types.
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
 		{
-			for (Type t = src.GetType(); t != typeof(Component) && t != typeof(object) && t != null; t = t.BaseType)
+			foreach (FieldInfo f in Fields(src.GetType(), typeof(Component)))
+				if (Serialized(f, f.DeclaringType.Assembly == engineAssembly))
+					f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, 0));
+		}
+
+		// The instance fields of a type and its bases below stop.
+		static IEnumerable<FieldInfo> Fields(Type type, Type stop)
+		{
+			for (Type t = type; t != null && t != stop && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
-					if (t.Assembly == engineAssembly) f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, 0));
-					else if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType))
-						f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, 0));
-				}
+					yield return f;
+		}
+
+		// A field Unity serializes: any of the engine's own (engineData), else public or [SerializeField] of a serializable type.
+		static bool Serialized(FieldInfo f, bool engineData)
+		{
+			if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) return false;
+			return engineData || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType));
 		}
 
 		static bool Serializable(Type t)
@@ -521,10 +531,9 @@ namespace UnityEngine
 			if (!IsSerializableData(t) || t.Assembly == engineAssembly) return v;
 			if (depth >= 7) return null;	// as Unity, serialized data nests 7 deep at most
 			object n = t.IsValueType ? v : Activator.CreateInstance(t, true);
-			for (Type bt = t; bt != null && bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
-				foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType))
-						f.SetValue(n, CopyValue(f.GetValue(v), f.FieldType, map, depth + 1));
+			foreach (FieldInfo f in Fields(t, typeof(object)))
+				if (Serialized(f, false))
+					f.SetValue(n, CopyValue(f.GetValue(v), f.FieldType, map, depth + 1));
 			return n;
 		}
 	}
