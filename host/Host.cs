@@ -94,21 +94,21 @@ public static class Host
 	{
 		int n = Math.Max(delta == Vector2.zero ? 3 : 4, (int)Math.Round(seconds / Dt));
 		Vector2 p = start;
-		Finger(p, Vector2.zero, TouchPhase.Began);
+		Finger(p, TouchPhase.Began);
 		for (int i = 1; i <= n - 3; i++) {
 			Vector2 q = start + delta * (i / (float)(n - 3));
-			Finger(q, q - p, q == p ? TouchPhase.Stationary : TouchPhase.Moved);
+			Finger(q, q == p ? TouchPhase.Stationary : TouchPhase.Moved);
 			p = q;
 		}
-		Finger(p, Vector2.zero, TouchPhase.Stationary);
-		Finger(p, Vector2.zero, TouchPhase.Ended);
+		Finger(p, TouchPhase.Stationary);
+		Finger(p, TouchPhase.Ended);
 		Engine.SetTouches();
 		Engine.Frame(Dt);
 	}
 
-	static void Finger(Vector2 position, Vector2 delta, TouchPhase phase)
+	static void Finger(Vector2 position, TouchPhase phase)
 	{
-		Engine.SetTouches(new Touch(0, position, delta, phase));
+		Engine.SetTouches(new Touch(0, position, phase));
 		Engine.Frame(Dt);
 	}
 

@@ -4,9 +4,7 @@ using UnityEngine;
 
 public enum GameCenterLeaderboardTimeScope
 {
-	Today,
-	Week,
-	AllTime
+	AllTime = 2
 }
 
 public static class GameCenterBinding

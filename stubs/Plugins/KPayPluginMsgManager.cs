@@ -1,5 +1,5 @@
 // Stands in for KPayPluginMsgManager: the events by which au billing reports back. KPayPlugin raises them for its
-// answers; only a test may raise a payment success, through RaisePurchaseSucceeded.
+// answers; nothing raises a payment success.
 using System;
 
 public static class KPayPluginMsgManager
@@ -7,13 +7,6 @@ public static class KPayPluginMsgManager
 	public static event Action<bool> checkKPayExistEvent;
 	public static event Action<string> paySuccessfulEvent;
 	public static event Action<string> payFailedEvent;
-
-	// for tests only: the carrier reports that productIdentifier was paid
-	public static void RaisePurchaseSucceeded(string productIdentifier)
-	{
-		if (paySuccessfulEvent != null)
-			paySuccessfulEvent(productIdentifier);
-	}
 
 	internal static void OnCheckKPayExist(bool exists)
 	{

@@ -1,5 +1,5 @@
 // Stands in for SMKPluginMsgManager: the events by which SoftBank Mobile billing reports back. SMKPlugin raises
-// them for its answers; only a test may report a payment, through RaisePurchaseSucceeded.
+// them for its answers; nothing reports a payment.
 using System;
 
 public static class SMKPluginMsgManager
@@ -9,14 +9,6 @@ public static class SMKPluginMsgManager
 	public static event Action<SMKPlugin.FrontPayResult> paySucceededDelegateEvent;
 	public static event Action<string, string, string, int> validatePaidDelegateEvent;
 	public static event Action<string> duplicatePaidDelegateEvent;
-
-	// for tests only: the carrier reports productIdentifier as paid (its "already paid" answer, which the game
-	// credits at once; its paySucceeded answer would only start a validation of a purchase still waiting)
-	public static void RaisePurchaseSucceeded(string productIdentifier)
-	{
-		if (duplicatePaidDelegateEvent != null)
-			duplicatePaidDelegateEvent(productIdentifier);
-	}
 
 	internal static void OnCheckSMKExist(bool exists)
 	{

@@ -1,6 +1,6 @@
 // Stands in for iTween (Bob Berkebile's tweening library): a small replacement of our own with only what the game
 // uses. MoveTo moves a GameObject's transform.position to the given "x", "y", "z" (a missing one keeps its value)
-// over "time" seconds (default 1) after "delay" seconds, with "looptype" none, loop or pingPong. Every "easetype"
+// over "time" seconds (default 1) after "delay" seconds, once: the game's "looptype" is none. Every "easetype"
 // moves linearly. The tween is an iTween component on the moved object, driven by its Update (Time.deltaTime).
 using System;
 using System.Collections;
@@ -10,21 +10,17 @@ public class iTween : MonoBehaviour
 {
 	public enum LoopType
 	{
-		none,
-		loop,
-		pingPong
+		none
 	}
 
 	public enum EaseType
 	{
-		linear,
-		easeInOutBack
+		easeInOutBack = 1
 	}
 
 	private Hashtable args;
 	private float time;
 	private float delay;
-	private LoopType loopType;
 	private float elapsed;
 	private bool running;
 	private bool started;
@@ -49,7 +45,6 @@ public class iTween : MonoBehaviour
 		tween.args = args;
 		tween.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
 		tween.delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
-		tween.loopType = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
 		tween.elapsed = 0f;
 		tween.started = false;
 		tween.running = true;
@@ -81,18 +76,9 @@ public class iTween : MonoBehaviour
 
 		float t = (time > 0f) ? (elapsed - delay) / time : 1f;
 		if (t >= 1f) {
-			if (loopType == LoopType.none) {
-				transform.position = to;
-				running = false;
-				return;
-			}
-			if (loopType == LoopType.pingPong) {
-				Vector3 back = from;
-				from = to;
-				to = back;
-			}
-			elapsed -= time;
-			t = Mathf.Clamp01(t - 1f);
+			transform.position = to;
+			running = false;
+			return;
 		}
 		transform.position = from + (to - from) * t;
 	}

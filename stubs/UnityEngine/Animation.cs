@@ -5,13 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-
-	public class AnimationClip : Object
-	{
-		public float length = 1f;
-	}
 
 	public class AnimationState
 	{
@@ -26,7 +21,6 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public AnimationClip clip;
 		public WrapMode wrapMode = WrapMode.Default;
 		[NonSerialized] Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
@@ -39,7 +33,6 @@ namespace UnityEngine
 				if (!states.TryGetValue(name, out s))
 				{
 					s = new AnimationState { name = name };
-					if (clip != null && clip.name == name) s.length = clip.length;
 					states[name] = s;
 				}
 				return s;
@@ -49,7 +42,7 @@ namespace UnityEngine
 		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s; return states.TryGetValue(name, out s) && s.enabled; }
 
-		public bool Play() { return Play(clip != null ? clip.name : "Default", PlayMode.StopSameLayer); }
+		public bool Play() { return Play("Default", PlayMode.StopSameLayer); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		// As in Unity, a state already playing does not rewind.
 		public bool Play(string name, PlayMode mode)
@@ -62,7 +55,6 @@ namespace UnityEngine
 		}
 		public void CrossFade(string name) { Play(name); }
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = this[name]; s.enabled = false; s.time = 0f; }
 
 		internal override void AfterCopy(Component original)
 		{
@@ -78,8 +70,7 @@ namespace UnityEngine
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
 				WrapMode mode = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
-				bool loops = mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever;
-				if (!loops && s.time >= s.length) { s.enabled = false; s.time = 0f; }
+				if (mode != WrapMode.Loop && s.time >= s.length) { s.enabled = false; s.time = 0f; }
 			}
 		}
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Component> pendingAwake = new List<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<KeyValuePair<Object, double>> delayedDestroys = new List<KeyValuePair<Object, double>>();
 		static readonly List<string> urls = new List<string>();
 		static readonly List<string> labels = new List<string>();
 		static readonly List<string> guiLabels = new List<string>();
@@ -67,9 +66,6 @@ namespace UnityEngine
 				guiLabels.Clear();
 				try { Each("OnGUI", null); }
 				finally { inGui = false; labels.Clear(); labels.AddRange(guiLabels); }
-				List<KeyValuePair<Object, double>> due = delayedDestroys.FindAll(d => Time.now >= d.Value);
-				delayedDestroys.RemoveAll(d => Time.now >= d.Value);
-				foreach (KeyValuePair<Object, double> d in due) Destroy(d.Key);
 				if (pendingLevel >= 0)
 				{
 					int level = pendingLevel;
@@ -122,7 +118,7 @@ namespace UnityEngine
 			// scene objects go as when the player ends (OnDisable, OnDestroy); assets just go
 			foreach (GameObject go in new List<GameObject>(scene)) Destroy(go);
 			foreach (GameObject go in assets) Wipe(go);
-			scene.Clear(); assets.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear(); delayedDestroys.Clear();
+			scene.Clear(); assets.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear();
 			urls.Clear(); labels.Clear(); guiLabels.Clear();
 			PlayerPrefs.Load(null);
 			Time.now = Time.realtime = 0.0;
@@ -280,8 +276,6 @@ namespace UnityEngine
 			foreach (Transform t in go.transform.children) Tree(t.gameObject, all);
 		}
 
-		internal static void DestroyLater(Object obj, float t) { delayedDestroys.Add(new KeyValuePair<Object, double>(obj, Time.now + t)); }
-
 		internal static GameObject Find(string name)
 		{
 			bool rooted = name.StartsWith("/");
@@ -319,10 +313,10 @@ namespace UnityEngine
 		}
 
 		// Calls a method by name; prints an exception and goes on. startRoutine: an IEnumerator result runs as a coroutine.
-		internal static object Call(MonoBehaviour mb, string name, object arg, bool startRoutine = false)
+		internal static void Call(MonoBehaviour mb, string name, object arg, bool startRoutine = false)
 		{
 			MethodInfo m = Method(mb.GetType(), name);
-			if (m == null) return null;
+			if (m == null) return;
 			object result = null;
 			try
 			{
@@ -330,9 +324,8 @@ namespace UnityEngine
 				object[] args = ps.Length == 0 ? null : new object[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 				result = m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
 			}
-			catch (Exception e) { Console.WriteLine(e); return null; }
-			if (startRoutine && result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, null);
-			return result;
+			catch (Exception e) { Console.WriteLine(e); return; }
+			if (startRoutine && result is IEnumerator) StartCoroutine(mb, (IEnumerator)result);
 		}
 
 		static bool Send(MonoBehaviour mb, string name, object arg)
@@ -361,9 +354,9 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, name = name };
+			Coroutine co = new Coroutine { owner = owner };
 			if (owner.dying || owner.destroyed || !owner.go.activeFlag)
 			{
 				Console.WriteLine("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -374,11 +367,6 @@ namespace UnityEngine
 			coroutines.Add(co);
 			Step(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string name)
-		{
-			foreach (Coroutine co in coroutines) if (co.owner == owner && (name == null || co.name == name)) co.done = true;
 		}
 
 		static void StepCoroutines()
@@ -471,7 +459,7 @@ namespace UnityEngine
 
 		static readonly Assembly engineAssembly = typeof(Engine).Assembly;
 
-		// Fields as Unity serializes them: engine data always; the game's public and [SerializeField] fields of serializable types.
+		// Fields as Unity serializes them: engine data always; the game's public fields of serializable types.
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in Fields(src.GetType(), typeof(Component)))
@@ -487,11 +475,11 @@ namespace UnityEngine
 					yield return f;
 		}
 
-		// A field Unity serializes: any of the engine's own (engineData), else public or [SerializeField] of a serializable type.
+		// A field Unity serializes: any of the engine's own (engineData), else public of a serializable type.
 		static bool Serialized(FieldInfo f, bool engineData)
 		{
 			if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) return false;
-			return engineData || ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType));
+			return engineData || (f.IsPublic && Serializable(f.FieldType));
 		}
 
 		static bool Serializable(Type t)
@@ -541,7 +529,6 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal string name;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		internal Coroutine waitFor;

@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine (no Unity code copied; written from the callers): GUITexture, GUIText, GUI, Screen, textures, fonts, materials.
+// Part of the stand-in for the Unity engine (no Unity code copied; written from the callers): GUITexture, GUIText, GUI, Screen, textures, fonts.
 namespace UnityEngine
 {
 	public static class Screen
@@ -50,15 +50,8 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public class Font : Object { }
-
-	public class Material : Object
-	{
-		public Color color = Color.white;
-		public Texture mainTexture;
-	}
 }

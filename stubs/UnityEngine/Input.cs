@@ -11,19 +11,13 @@ namespace UnityEngine
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 
-		public Touch(int fingerId, Vector2 position, Vector2 deltaPosition, TouchPhase phase)
+		public Touch(int fingerId, Vector2 position, TouchPhase phase)
 		{
 			this.fingerId = fingerId;
 			this.position = position;
-			this.deltaPosition = deltaPosition;
 			this.phase = phase;
-			deltaTime = 0f;
-			tapCount = 1;
 		}
 	}
 
@@ -35,7 +29,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }

@@ -38,11 +38,6 @@ namespace UnityEngine
 			if (Math.Abs(p.z) < 1e-6f) p.z = 1e-6f;
 			return new Vector3(0.5f + 0.5f * p.x / (p.z * w), 0.5f + 0.5f * p.y / (p.z * h), p.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-		}
 	}
 
 	public class AudioListener : Behaviour { }
@@ -51,20 +46,14 @@ namespace UnityEngine
 	{
 		bool enabledFlag = true;
 		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
-		public Material material;
 	}
 
-	public class TrailRenderer : Renderer
-	{
-		public float time = 1f;
-	}
+	public class TrailRenderer : Renderer { }
 
 	public class Projector : Behaviour { }
 
 	public class ParticleEmitter : Component
 	{
-		bool enabledFlag = true;
-		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
 		public bool emit = true;
 		public int particleCount { get { return 0; } }
 	}
@@ -75,11 +64,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		[NonSerialized] bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public static class Debug
@@ -141,16 +127,6 @@ namespace UnityEngine
 		static T Get<T>(string key, T defaultValue) { object v; return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-		public static int GetInt(string key) { return Get(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 }

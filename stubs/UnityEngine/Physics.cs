@@ -5,8 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum ForceMode { Force = 0, Acceleration = 5 }
 
 	public class Collider : Component
 	{
@@ -41,17 +40,15 @@ namespace UnityEngine
 	public class CharacterController : Collider
 	{
 		public float radius = 0.5f;
-		public float height = 2f;
 		[NonSerialized] Vector3 moved;
 		internal override float Radius { get { return radius; } }
 
 		public bool isGrounded { get { return true; } }
 		public Vector3 velocity { get { return moved; } }
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			transform.position += motion;
 			moved = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-			return CollisionFlags.Below;
 		}
 		public bool SimpleMove(Vector3 speed)
 		{
@@ -66,25 +63,14 @@ namespace UnityEngine
 		public Vector3 centerOfMass;
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			float dt = Time.deltaTime;
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force * dt; break;	// mass 1
-				case ForceMode.Acceleration: velocity += force * dt; break;
-				case ForceMode.Impulse: velocity += force; break;
-				default: velocity += force; break;
-			}
-		}
-		public void AddRelativeForce(Vector3 force) { AddRelativeForce(force, ForceMode.Force); }
+		// mass 1: a force and an acceleration change the velocity alike
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force * Time.deltaTime; }
 		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
 	}
 
 	public class ControllerColliderHit
 	{
 		public Collider collider;
-		public CharacterController controller;
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
@@ -93,7 +79,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics

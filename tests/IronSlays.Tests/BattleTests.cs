@@ -34,9 +34,9 @@ public class BattleTests
 	static void Press(string stick, float dx, float dy)
 	{
 		Vector2 c = GameObject.Find(stick).guiTexture.GetScreenRect().center;
-		Engine.SetTouches(new Touch(0, c, Vector2.zero, TouchPhase.Began));
+		Engine.SetTouches(new Touch(0, c, TouchPhase.Began));
 		Host.Command("wait 0.0333");
-		Engine.SetTouches(new Touch(0, c + new Vector2(dx, dy), new Vector2(dx, dy), TouchPhase.Stationary));
+		Engine.SetTouches(new Touch(0, c + new Vector2(dx, dy), TouchPhase.Stationary));
 	}
 
 	static void Lift() { Engine.SetTouches(); Host.Command("wait 0.0333"); }
