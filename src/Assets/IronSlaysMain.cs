@@ -908,7 +908,7 @@ public class IronSlaysMain : MonoBehaviour {
 									UnlockAchievementItem(i);
 									if (arrAchs[i].rewardMoney > 0) UpdateMoney(arrAchs[i].rewardMoney);
 									DisplayAchievement(arrAchs[i]);
-									if (arrAchs[i].gameCenterAchievementIdentifier.Length > 0 && GameCenterBinding.isPlayerAuthenticated() && fullCheck) {
+									if (arrAchs[i].gameCenterAchievementIdentifier.Length > 0 && GameCenterBinding.isPlayerAuthenticated()) {
 										GameCenterBinding.reportAchievement(ItemMallManager.productPrefix + arrAchs[i].gameCenterAchievementIdentifier, 100f);
 									}
 								} else {
@@ -926,7 +926,7 @@ public class IronSlaysMain : MonoBehaviour {
 									UnlockAchievementItem(i);
 									if (arrAchs[i].rewardMoney > 0) UpdateMoney(arrAchs[i].rewardMoney);
 									DisplayAchievement(arrAchs[i]);
-									if (arrAchs[i].gameCenterAchievementIdentifier.Length > 0 && GameCenterBinding.isPlayerAuthenticated() && fullCheck) {
+									if (arrAchs[i].gameCenterAchievementIdentifier.Length > 0 && GameCenterBinding.isPlayerAuthenticated()) {
 										GameCenterBinding.reportAchievement(ItemMallManager.productPrefix + arrAchs[i].gameCenterAchievementIdentifier, 100f);
 									}
 								} else {
@@ -944,7 +944,7 @@ public class IronSlaysMain : MonoBehaviour {
 									UnlockAchievementItem(i);
 									if (arrAchs[i].rewardMoney > 0) UpdateMoney(arrAchs[i].rewardMoney);
 									DisplayAchievement(arrAchs[i]);
-									if (arrAchs[i].gameCenterAchievementIdentifier.Length > 0 && GameCenterBinding.isPlayerAuthenticated() && fullCheck) {
+									if (arrAchs[i].gameCenterAchievementIdentifier.Length > 0 && GameCenterBinding.isPlayerAuthenticated()) {
 										GameCenterBinding.reportAchievement(ItemMallManager.productPrefix + arrAchs[i].gameCenterAchievementIdentifier, 100f);
 									}
 								} else {

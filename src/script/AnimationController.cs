@@ -20,7 +20,7 @@ public class AnimationController : MonoBehaviour {
 			if ( animState != AnimState.Walking ) 
 				SetAnimState( AnimState.Walking );
 		} else {
-			if ( animState != AnimState.Idle )
+			if ( animState != AnimState.Idle && !animationTarget.IsPlaying("Hitted") )
 				SetAnimState( AnimState.Idle );
 		}
 		

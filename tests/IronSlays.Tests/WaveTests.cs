@@ -91,15 +91,20 @@ public class WaveTests
 	public void Job19_HitsShortenTheBarReviveCostsEnergyAndGameOverShowsTheResult()
 	{
 		Play.Start(1, Save(3, false));	// stage 3: Mob01P of power 3
-		Play.Do("wait 3", "touch RightJoystick 0.5 30 0");
-		int money = IronSlaysMain.money;
 		TextureNum combo = GameObject.Find("ComboHitCount").GetComponent<TextureNum>();
+		combo.align = TextureNum.Alignment.ALIGN_RIGHT;
+		string screen = Play.Do("wait 3", "touch RightJoystick 0.5 30 0");
+		int money = IronSlaysMain.money;
 		Assert.True(combo.getValue() > 0);
+		Assert.Contains("ComboHitCount/ComboDigit3: combo" + combo.getValue() % 10, screen);	// right-aligned: ones in the last slot
+		Assert.DoesNotContain("ComboHitCount/ComboDigit0", screen);
 		for (int i = 0; i < 300 && Player.lives == 5; i++) Host.Command("wait 0.0333");
 		Assert.Equal(2, Player.lives);
 		Assert.Equal(0, combo.getValue());	// a hit drops the combo
 		Assert.Equal(Player.State.Invincible, Robot().GetState());
 		Assert.Equal(80f, GameObject.Find("HP/HpBar").guiTexture.pixelInset.width);	// 2 of 5 lives: 80 of 200 px
+		Host.Command("wait 0.1");
+		Assert.True(Robot().animation.IsPlaying("Hitted"));	// standing still does not cut the hit short
 
 		Until(StartStage.StageState.PendingRevive);
 		Assert.Contains("RevivePane/RevivePaneYesButton: btn_yes", Play.Do("wait 0.1"));
@@ -108,7 +113,7 @@ public class WaveTests
 		Assert.Equal(5, Player.lives);
 
 		Until(StartStage.StageState.PendingRevive);
-		string screen = Play.Do("wait 0.1", "click RevivePaneNoButton");
+		screen = Play.Do("wait 0.1", "click RevivePaneNoButton");
 		Assert.Contains("stage state GameOver", screen);
 		Assert.Contains("GameOverLabel: label_gameover", screen);
 		Assert.Contains("ResultPane/StageFail: label_stage_fail", screen);

@@ -31,7 +31,7 @@ public class GameOverPane : CustomLabel
 	void Update ()
 	{
 		if(stageScript.GetStageState() == StartStage.StageState.GameOver){
-			if(audio)
+			if(audio && !guiTexture.enabled)
 				audio.Play();
 			LabelEnabled(true);
 		}else{

@@ -97,10 +97,10 @@ public class TextureNum : MonoBehaviour {
    			for(int i = 0; i < digitTexture.Length; i++)
             {
             	int index = digitTexture.Length - i - 1;
-            	if(index < digitCount && digitTexture[index] != null)
+            	if(i < digitCount && digitTexture[index] != null)
             	{
 					digitTexture[index].gameObject.active = true;
-					digitTexture[index].transform.position = new Vector3(digitTexture[i].transform.position.x, digitTexture[i].transform.position.y, zBuffer);
+					digitTexture[index].transform.position = new Vector3(digitTexture[index].transform.position.x, digitTexture[index].transform.position.y, zBuffer);
 					digitTexture[index].pixelInset = new Rect((defaultPixelInset.x + defaultPixelInset.width * index) * scale,
 					                                          (defaultPixelInset.y + defaultPixelInset.height) * scale - defaultPixelInset.height * scale,
 					                                      		defaultPixelInset.width * scale,
