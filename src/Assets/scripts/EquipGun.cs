@@ -27,8 +27,8 @@ public class EquipGun : MonoBehaviour {
 			Transform gunTip = player.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand/GunTip01");
 			curGun = Instantiate(gun,handPos.position,gunTip.rotation) as GameObject;
 			curGun.transform.parent = handPos;
-			GameObject boltHole = GameObject.Find("Shooting");
-			Shooting shootingScript = boltHole.GetComponent("Shooting")as Shooting;
+			GameObject shooting = GameObject.Find("Shooting");
+			Shooting shootingScript = shooting.GetComponent("Shooting")as Shooting;
 			shootingScript.ChangeGun(curGun);
 		} else {
 			Debug.Log ("Error: Right hand not found");

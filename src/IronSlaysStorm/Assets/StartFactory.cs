@@ -476,10 +476,10 @@ public class StartFactory : MonoBehaviour {
 			}
 			
 			if (player) {
-				Transform boosterParent = player.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand");				
+				Transform mainWeaponParent = player.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand");				
 				Transform mainWeaponPartPos = player.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand/GunTip01");				
-				mainWeapon = Instantiate(newMainWeapon, boosterParent.position, mainWeaponPartPos.rotation) as GameObject;
-				mainWeapon.transform.parent = boosterParent;
+				mainWeapon = Instantiate(newMainWeapon, mainWeaponParent.position, mainWeaponPartPos.rotation) as GameObject;
+				mainWeapon.transform.parent = mainWeaponParent;
 				Transform fire = mainWeapon.transform.FindChild("Fire");
 				if (fire && fire.gameObject.renderer) {
 					fire.gameObject.renderer.enabled = false;	
@@ -496,9 +496,9 @@ public class StartFactory : MonoBehaviour {
 			}
 			
 			if (player) {
-				Transform boosterParent = player.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 L Clavicle/Bip001 L UpperArm/Bip001 L Forearm");				
-				sword = Instantiate(newSword, boosterParent.position, boosterParent.rotation) as GameObject;
-				sword.transform.parent = boosterParent;
+				Transform swordParent = player.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Neck/Bip001 L Clavicle/Bip001 L UpperArm/Bip001 L Forearm");				
+				sword = Instantiate(newSword, swordParent.position, swordParent.rotation) as GameObject;
+				sword.transform.parent = swordParent;
 			}
 		}
 	}

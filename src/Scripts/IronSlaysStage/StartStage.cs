@@ -171,7 +171,7 @@ public class StartStage: MonoBehaviour {
 				}
 			}
 			
-			int bValue = 0;
+			int slotCount = 0;
             int targetBoosterId = -1;
 			if (useLocalInput && this.boosterId != -1) {
 				targetBoosterId = this.boosterId;
@@ -190,7 +190,7 @@ public class StartStage: MonoBehaviour {
 					if (levelUpAttr != null) {
 						LoadBooster(attrBooster.booster);
 						
-						bValue = levelUpAttr.slot;
+						slotCount = levelUpAttr.slot;
 						
 						//store for later load effect
 						if (curPlayerScript) {
@@ -236,7 +236,7 @@ public class StartStage: MonoBehaviour {
             else {
                 targetSecondaryWeaponAId = robotScript.GetSubWeaponAId();
             }
-			if (bValue>=1 && targetSecondaryWeaponAId >= 0) {
+			if (slotCount>=1 && targetSecondaryWeaponAId >= 0) {
 				RobotSelection.AttrSubWeaponA attrSubWeaponA = robotScript.GetAttrSubWeaponA(targetSecondaryWeaponAId);
 				if (attrSubWeaponA != null) {
 					//load LevelUpAttr						
@@ -264,7 +264,7 @@ public class StartStage: MonoBehaviour {
             else {
                 targetSecondaryWeaponBId = robotScript.GetSubWeaponBId();
             }
-			if (bValue>=2 && targetSecondaryWeaponBId >= 0) {
+			if (slotCount>=2 && targetSecondaryWeaponBId >= 0) {
 				RobotSelection.AttrSubWeaponB attrSubWeaponB = robotScript.GetAttrSubWeaponB(targetSecondaryWeaponBId);
 				if (attrSubWeaponB != null) {
 					//load LevelUpAttr						
@@ -294,7 +294,7 @@ public class StartStage: MonoBehaviour {
             else {
                 targetCoreId = robotScript.GetCoreId();
             }
-			if (bValue>=3 && targetCoreId >= 0) {
+			if (slotCount>=3 && targetCoreId >= 0) {
 				RobotSelection.AttrCore attrCore = robotScript.GetAttrCore(targetCoreId);
 				if (attrCore != null) {
 					//load LevelUpAttr						

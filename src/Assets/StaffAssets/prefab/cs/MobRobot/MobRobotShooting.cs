@@ -35,15 +35,15 @@ public class MobRobotShooting : MonoBehaviour {
 	
 	private void SpawnBullet(GameObject bulletPrefab, Vector3 position, Quaternion rotation) {
 		
-		GameObject  cabbage = Spawner.Spawn(bulletPrefab,position ,rotation);
-		if(cabbage!=null)
+		GameObject  bullet = Spawner.Spawn(bulletPrefab,position ,rotation);
+		if(bullet!=null)
 		{
-			Bullet bulletInstance = cabbage.GetComponent<Bullet>();
+			Bullet bulletInstance = bullet.GetComponent<Bullet>();
 			
 			if(bulletInstance==null)
 			{
 				
-				bulletInstance=cabbage.GetComponentInChildren<Bullet>();
+				bulletInstance=bullet.GetComponentInChildren<Bullet>();
 			}
 			
 			bulletInstance.SetPlayer(gameObject);
