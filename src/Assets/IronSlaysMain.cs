@@ -122,7 +122,7 @@ public class IronSlaysMain : MonoBehaviour {
 			enegy = 3;
 
 			// new game
-			GameObject gObject = (GameObject)GameObject.FindWithTag("RobotSelection");
+			GameObject gObject = GameObject.FindWithTag("RobotSelection");
 			if (gObject) {
 				RobotSelection rs = gObject.GetComponent("RobotSelection") as RobotSelection;
 				if (rs) {
@@ -565,7 +565,7 @@ public class IronSlaysMain : MonoBehaviour {
 			if (recs[curPos].Length > 0) {
 				nums = recs[curPos].Split(sepItem);
 				
-				GameObject gObject = (GameObject)GameObject.FindWithTag("RobotSelection");
+				GameObject gObject = GameObject.FindWithTag("RobotSelection");
 				if (gObject) {
 					RobotSelection rs = gObject.GetComponent("RobotSelection") as RobotSelection;
 					if (rs) {
@@ -863,7 +863,7 @@ public class IronSlaysMain : MonoBehaviour {
 
 	void CheckAchievement(bool fullCheck) {
 		if (isLite) return;
-		GameObject gObject = (GameObject)GameObject.FindWithTag("RobotSelection");
+		GameObject gObject = GameObject.FindWithTag("RobotSelection");
 		if (gObject) {
 			RobotSelection rs = gObject.GetComponent("RobotSelection") as RobotSelection;
 			if (rs) {
@@ -1020,7 +1020,7 @@ public class IronSlaysMain : MonoBehaviour {
 	}
 
 	void UnlockAchievementItem(int id) {
-		GameObject gObject = (GameObject)GameObject.FindWithTag("RobotSelection");
+		GameObject gObject = GameObject.FindWithTag("RobotSelection");
 		if (gObject) {
 			RobotSelection rs = gObject.GetComponent("RobotSelection") as RobotSelection;
 			if (rs) {

@@ -78,7 +78,7 @@ public class Mob01 : MonoBehaviour {
 			animation.CrossFade("run");
 
 		//get player game object
-		player = (GameObject)GameObject.FindGameObjectWithTag("Player");
+		player = GameObject.FindGameObjectWithTag("Player");
 		GetPlayerSwordAttackRange();
 
 		cont = GetComponent("CharacterController") as CharacterController;
@@ -182,7 +182,7 @@ public class Mob01 : MonoBehaviour {
 		}
 		else {
 			//get player game object
-			player = (GameObject)GameObject.FindGameObjectWithTag("Player");
+			player = GameObject.FindGameObjectWithTag("Player");
 			GetPlayerSwordAttackRange();
 		}
 	}
@@ -375,7 +375,7 @@ public class Mob01 : MonoBehaviour {
 			animation.CrossFade("run");
 
 		//get player game object
-		player = (GameObject)GameObject.FindGameObjectWithTag("Player");
+		player = GameObject.FindGameObjectWithTag("Player");
 		if (player != null) playerScript = player.GetComponent<Player>();
 		GetPlayerSwordAttackRange();
 	}

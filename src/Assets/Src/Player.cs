@@ -73,7 +73,7 @@ public class Player : MonoBehaviour {
 		}		
 
 		//find camera pivot
-		GameObject camPivot = (GameObject)GameObject.Find("CameraPivot");
+		GameObject camPivot = GameObject.Find("CameraPivot");
 		if (camPivot) {
 			ctrl.SetCamPivot(camPivot.transform);
 			FollowTransform objScript = (FollowTransform)camPivot.GetComponent("FollowTransform");
@@ -81,7 +81,7 @@ public class Player : MonoBehaviour {
 		}
 
 		//find camera
-		Transform cam = (Transform)GameObject.Find("Main Camera").transform;
+		Transform cam = GameObject.Find("Main Camera").transform;
 		if (cam)
 			ctrl.SetCamTransform(cam);
 			

@@ -205,7 +205,7 @@ public class SlotCD : MonoBehaviour
 		if (icon && iconTextures.Length > 0)
 		{
 			icon.texture = iconTextures[0];
-			icon.pixelInset = new Rect (pos.x, (float)(int)(pos.y * -1 - iconTextures[0].height), 
+			icon.pixelInset = new Rect (pos.x, (int)(pos.y * -1 - iconTextures[0].height), 
 			                            iconTextures[0].width, iconTextures[0].height);
 			CustomGUITexture cgt = icon.GetComponent ("CustomGUITexture") as CustomGUITexture;
 			cgt.SetDefaultInset (icon.pixelInset);

@@ -675,7 +675,7 @@ public class StartStage: MonoBehaviour {
 				}
 			}
 			DontDestroyOnLoad(robotSelection);
-			if((int) mapType > 0 && (int)mapType < 4) {
+			if(mapType > RobotSelection.AchMapType.Any && mapType < RobotSelection.AchMapType.Count) {
 				Application.LoadLevel((int) mapType);
 			}
 			else {
@@ -792,7 +792,7 @@ public class StartStage: MonoBehaviour {
 				//check alive?
 				GameObject go = (GameObject) entry.Key;
 				if(go && (Vector3.SqrMagnitude(pos - go.transform.position) < range*range) ) {
-					Mob01 mobScript = (Mob01) go.GetComponent<Mob01>();
+					Mob01 mobScript = go.GetComponent<Mob01>();
 					if(mobScript) {
 						mobScript.HitBy(sourceChar, (int) power, RobotSelection.AchMethodType.Gun);
 					}

@@ -71,7 +71,7 @@ public class TextureNum : MonoBehaviour {
 		float scale = AdjustScreen.GetGUIRatio();
 		
 		
-    	if((int)align == (int)Alignment.ALIGN_LEFT)
+    	if(align == Alignment.ALIGN_LEFT)
     	{
     		for(int i = 0; i < digitTexture.Length; i++)
             {

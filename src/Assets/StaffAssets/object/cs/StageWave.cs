@@ -136,7 +136,7 @@ public class SceneWaveData : MonoBehaviour
 			return _mobRobotLv2;
 			case WaveSpawnType.MOB_RANDOM_EXCEPT_ROBOT:
 			//随机返回除类型>=4(WaveSpawnType.MOB_ROBOT_LV1)其他类型       
-			return getGameObjectOfType((WaveSpawnType)Mathf.Floor(Random.Range(0,4)));			
+			return getGameObjectOfType((WaveSpawnType)Mathf.Floor(Random.Range(0,(int)WaveSpawnType.MOB_ROBOT_LV1)));			
 			
 			default:
 			return null;
