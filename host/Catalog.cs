@@ -42,7 +42,7 @@ static class Catalog
 
 	// ---------------- prefabs ----------------
 
-	// The robot's bone hierarchy (design section 7): spine with booster and shoulder mounts, right hand with its gun tip, left forearm.
+	// The robot's bone hierarchy: spine with booster and shoulder mounts, right hand with its gun tip, left forearm.
 	public static void Bones(GameObject robot)
 	{
 		Transform pelvis = At("Bip001 Pelvis", At("Bip001", robot.transform, 0f, 0f, 0f), 0f, 0f, 0f);

@@ -4,7 +4,7 @@ using System.Text;
 using UnityEngine;
 
 // Unity's part at run time: registers the four levels, loads one, runs frames of 1/30 s and passes a player's
-// commands on (design section 5). Tests drive the game through it too.
+// commands on. Tests drive the game through it too.
 public static class Host
 {
 	const float Dt = 1f / 30f;

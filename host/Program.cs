@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// The start program: what Unity does at run time (design section 5). Commands come one a line on standard input.
+// The start program: what Unity does at run time. Commands come one a line on standard input.
 static class Program
 {
 	static void Main(string[] args)

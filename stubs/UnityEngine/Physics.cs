@@ -87,7 +87,7 @@ namespace UnityEngine
 
 		internal static void Reset() { touching = new HashSet<(Collider, Collider)>(); }
 
-		static bool Awake(GameObject go) { return go.activeFlag && !go.asset && !go.destroyed; }
+		static bool ActiveInScene(GameObject go) { return go.activeFlag && !go.asset && !go.destroyed; }
 
 		// One frame: rigidbodies move by their velocity, then trigger messages for overlapping pairs.
 		internal static void Step(float dt)
@@ -95,7 +95,7 @@ namespace UnityEngine
 			List<Collider> colliders = new List<Collider>();
 			foreach (GameObject go in Engine.SceneObjects.ToArray())
 			{
-				if (!Awake(go)) continue;
+				if (!ActiveInScene(go)) continue;
 				foreach (Component c in go.components)
 				{
 					if (c.destroyed) continue;
@@ -126,7 +126,7 @@ namespace UnityEngine
 
 		static void Send(Collider to, Collider other, string message)
 		{
-			if (to.destroyed || other.destroyed || !Awake(to.gameObject)) return;
+			if (to.destroyed || other.destroyed || !ActiveInScene(to.gameObject)) return;
 			Engine.SendToObject(to.gameObject, message, other);
 		}
 	}

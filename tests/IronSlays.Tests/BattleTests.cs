@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Battle jobs 13 to 16 and 21 on the Jungle level (stage load, moving, attacking, changing gun, pause and the way out),
+// The battle on the Jungle level (stage load, moving, attacking, changing gun, pause and the way out),
 // then the rules they rest on: slots limiting the parts, shoulder-gun overheat, auto-aim, pause stopping time.
 public class BattleTests
 {
@@ -44,7 +44,7 @@ public class BattleTests
 	static void Hold(string stick, float dx, float dy, string seconds) { Press(stick, dx, dy); Host.Command("wait " + seconds); Lift(); }
 
 	[Fact]
-	public void Job13_StageLoadsTheSavedRobotItsPartsAndTheIntro()
+	public void StageLoadsTheSavedRobotItsPartsAndTheIntro()
 	{
 		Play.Start(1, Save(1, 0, 0, 0, 2));	// Wing booster (3 slots), both shoulder guns, the core; Jungle on stage 2
 		string screen = Play.Do("show");
@@ -66,7 +66,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job14_LeftStickMovesTheRobotAtItsSpeedAndTheCameraFollows()
+	public void LeftStickMovesTheRobotAtItsSpeedAndTheCameraFollows()
 	{
 		Play.Start(1);
 		Hold("LeftJoystick", 140f, 0f, "1");	// during the intro nothing moves
@@ -83,7 +83,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job15_FireStickShootsTheGunAndShoulderGunsWithGunPlusRobotPower()
+	public void FireStickShootsTheGunAndShoulderGunsWithGunPlusRobotPower()
 	{
 		Play.Start(1, Save(1, 0, 0, 0, 1));
 		Play.Do("wait 3.1");
@@ -100,7 +100,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job16_ChangeGunEquipsTheNextOwnedWeaponWithItsSword()
+	public void ChangeGunEquipsTheNextOwnedWeaponWithItsSword()
 	{
 		Play.Start(1, Save(0, -1, -1, -1, 1, 1, 3));	// owns Vulcan, Scatter and Bazooka, not Lancer
 		Assert.Equal("ButtonChangeGun is not clickable now", Host.Command("click ButtonChangeGun"));
@@ -114,7 +114,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job21_PauseResumeConfirmAndQuitWithTheScoreAddedToMoney()
+	public void PauseResumeConfirmAndQuitWithTheScoreAddedToMoney()
 	{
 		Play.Start(1);
 		Play.Do("wait 3.1");

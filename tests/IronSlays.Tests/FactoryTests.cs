@@ -4,13 +4,12 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The factory (level 0), jobs 3 to 7 and 9 to 12 of design section 6, played through the host as a player would,
+// The factory (level 0), played through the host as a player would,
 // then the rules they rest on: buying refused when short or locked, slot gating of the categories, the map unlock.
 public class FactoryTests
 {
 	const string ToChooseRobot = "click StartButton", CamMoves = "wait 6";
 
-	// Engine.Reset wipes the last run's objects without OnDisable, so the billing events (static) would still hold the
 	[Fact]
 	public void BrowsePartsByCategoryKeysSwipesAndTurnTheStage()
 	{

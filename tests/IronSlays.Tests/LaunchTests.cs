@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 and 2: launch, title and the save every job rests on (IronSlaysMain's line in PlayerPrefs with its checksum),
+// Launch, title and the save everything rests on (IronSlaysMain's line in PlayerPrefs with its checksum),
 // then Start to the factory.
 public class LaunchTests
 {

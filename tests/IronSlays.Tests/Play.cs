@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text;
 using UnityEngine;
 
 // Plays the game through the start program, as a player would: a level, then commands.
@@ -15,8 +14,7 @@ static class Play
 	// Runs the commands and returns the last `show` after them.
 	public static string Do(params string[] commands)
 	{
-		StringBuilder said = new StringBuilder();
-		foreach (string c in commands) said.AppendLine(Host.Command(c));
+		foreach (string c in commands) Host.Command(c);
 		return Host.Show();
 	}
 }

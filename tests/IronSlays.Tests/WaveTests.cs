@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Battle jobs 17 to 20 and 8 on the Jungle level (waves, kills and stage clear, hits and revive, item buffs, achievements),
+// The battle on the Jungle level (waves, kills and stage clear, hits and revive, item buffs, achievements),
 // then the rules they rest on: wave caps, the stage-clear condition, the revive cost, achievements by map, method and target.
 public class WaveTests
 {
@@ -33,7 +33,7 @@ public class WaveTests
 	}
 
 	[Fact]
-	public void Job17_WavesSpawnAtTheSpawnPointsOnTimeAndChaseTheRobot()
+	public void WavesSpawnAtTheSpawnPointsOnTimeAndChaseTheRobot()
 	{
 		Play.Start(1);
 		Play.Do("wait 3.1");	// the intro, then wave 0: two mobs at once
@@ -65,7 +65,7 @@ public class WaveTests
 	}
 
 	[Fact]
-	public void Job18_KillsScoreAndStageClearSaveMoneyAndTheNextStage()
+	public void KillsScoreAndStageClearSaveMoneyAndTheNextStage()
 	{
 		string prefs = Play.Start(1);
 		Play.Do("wait 3");
@@ -88,7 +88,7 @@ public class WaveTests
 	}
 
 	[Fact]
-	public void Job19_HitsShortenTheBarReviveCostsEnergyAndGameOverShowsTheResult()
+	public void HitsShortenTheBarReviveCostsEnergyAndGameOverShowsTheResult()
 	{
 		Play.Start(1, Save(3, false));	// stage 3: Mob01P of power 3
 		TextureNum combo = GameObject.Find("ComboHitCount").GetComponent<TextureNum>();
@@ -123,7 +123,7 @@ public class WaveTests
 	}
 
 	[Fact]
-	public void Job20_ExplodeHitsTheMobsAroundAndCoolDownKeepsTheShoulderGunFullForItsTime()
+	public void ExplodeHitsTheMobsAroundAndCoolDownKeepsTheShoulderGunFullForItsTime()
 	{
 		Play.Start(1, Save(3, true));
 		Play.Do("wait 3", "touch LeftJoystick 3.4 -60 60");	// to the Explode item at (-8, 8)
@@ -156,7 +156,7 @@ public class WaveTests
 	}
 
 	[Fact]
-	public void Job8_APurchaseEarnsItsAchievementOnceWithRewardAndBoard()
+	public void APurchaseEarnsItsAchievementOnceWithRewardAndBoard()
 	{
 		Play.Start(0);
 		Play.Do("wait 1");
@@ -175,7 +175,7 @@ public class WaveTests
 	public void KillAchievementsCountOnlyTheirMapMethodAndTarget()
 	{
 		Play.Start(1);
-		string screen = Play.Do("wait 0.1");
+		Play.Do("wait 0.1");
 		IronSlaysMain main = Main();
 		for (int i = 0; i < 5; i++) main.UpdateKillRecord(RobotSelection.AchMapType.SeaBase, RobotSelection.AchMethodType.Gun, RobotSelection.AchTargetType.Mob);
 		for (int i = 0; i < 3; i++) main.UpdateKillRecord(RobotSelection.AchMapType.FrontLine, RobotSelection.AchMethodType.Bomb, RobotSelection.AchTargetType.Mob);
