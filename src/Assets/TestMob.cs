@@ -90,6 +90,7 @@ public class TestMob : MonoBehaviour {
 
 	IEnumerator Hit()
 	{
+		state = State.BeingHit;
 		animation.CrossFade("hitted");
 
 		yield return null;

@@ -79,6 +79,7 @@ public class Mob01 : MonoBehaviour {
 
 		//get player game object
 		player = GameObject.FindGameObjectWithTag("Player");
+		if (player != null) playerScript = player.GetComponent<Player>();
 		GetPlayerSwordAttackRange();
 
 		cont = GetComponent("CharacterController") as CharacterController;
@@ -158,7 +159,7 @@ public class Mob01 : MonoBehaviour {
 					}
 				}
 				if (!_gunFire) {
-					Vector3 move = new Vector3(dir.x*Time.deltaTime, dir.y + gravity, dir.z*Time.deltaTime);
+					Vector3 move = new Vector3(dir.x*Time.deltaTime, (dir.y + gravity)*Time.deltaTime, dir.z*Time.deltaTime);
 					cont.Move(move);
 				}
 				else {
@@ -183,6 +184,7 @@ public class Mob01 : MonoBehaviour {
 		else {
 			//get player game object
 			player = GameObject.FindGameObjectWithTag("Player");
+			if (player != null) playerScript = player.GetComponent<Player>();
 			GetPlayerSwordAttackRange();
 		}
 	}
@@ -210,7 +212,7 @@ public class Mob01 : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other) {
-		if (!_mobRobot && (state == State.Attacking) || (state == State.BeingHit)) {
+		if (!_mobRobot && ((state == State.Attacking) || (state == State.BeingHit))) {
 			if (other.tag == "Player" || other.tag == "Booster") {
 				GameObject source = null;
 				if (other.tag == "Booster") {

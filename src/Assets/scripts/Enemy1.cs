@@ -10,6 +10,7 @@ public class Enemy1 : MonoBehaviour {
 
 	void Start () {
 		lastUpdateTime = 0.0f;
+		targetPos = GetPlayerPos();
 		SetPositionAndSpeed();
 	}
 	

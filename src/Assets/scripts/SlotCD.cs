@@ -166,7 +166,7 @@ public class SlotCD : MonoBehaviour
 			}
 			else if (newUsage >= 100)
 			{
-				newUsage = 100;
+				usage = 100;
 				if (bg.texture != bgTextures[0])
 					bg.texture = bgTextures[0];
 				if (bar.texture != barTextures[0])

@@ -298,7 +298,7 @@ public class StartFactory : MonoBehaviour {
 								fingerId = touch.fingerId;
 								lastTouchPos = touch.position;
 								touchDone = true;
-							} else if (fingerId >= 0 && i == fingerId) {
+							} else if (fingerId >= 0 && touch.fingerId == fingerId) {
 								if (touch.phase == TouchPhase.Moved) {
 									if (Mathf.Abs(touch.position.y - lastTouchPos.y) > scrollLength) {
 										if ((touch.position.y - lastTouchPos.y) > 0) {
@@ -336,7 +336,7 @@ public class StartFactory : MonoBehaviour {
 							fingerId = touch.fingerId;
 							lastTouchPos = touch.position;
 							stageTouchDone = true;
-						} else if (fingerId >= 0 && i == fingerId) {
+						} else if (fingerId >= 0 && touch.fingerId == fingerId) {
 							if (touch.phase == TouchPhase.Moved) {
 								float moveCount = 5.0f;
 								if (Mathf.Abs(touch.position.x - lastTouchPos.x) >= moveCount) {
@@ -372,7 +372,7 @@ public class StartFactory : MonoBehaviour {
 							fingerId = touch.fingerId;
 							lastTouchPos = touch.position;
 							touchDone = true;
-						} else if (fingerId >= 0 && i == fingerId) {
+						} else if (fingerId >= 0 && touch.fingerId == fingerId) {
 							if (touch.phase == TouchPhase.Moved) {
 								if (Mathf.Abs(touch.position.y - lastTouchPos.y) > scrollLength) {
 										if ((touch.position.y - lastTouchPos.y) > 0) {
@@ -404,7 +404,7 @@ public class StartFactory : MonoBehaviour {
 							fingerId = touch.fingerId;
 							lastTouchPos = touch.position;
 							touchDone = true;
-						} else if (fingerId >= 0 && i == fingerId) {
+						} else if (fingerId >= 0 && touch.fingerId == fingerId) {
 							if (touch.phase == TouchPhase.Moved) {
 								if (Mathf.Abs(touch.position.x - lastTouchPos.x) > 100.0f) {
 									if ((touch.position.x - lastTouchPos.x) > 0) {

@@ -45,6 +45,7 @@ public class PauseButton : CustomButtonTextures
 							PerformAction();
 						}
 						touchBegan = false;
+						Touched(false);
 						break;
 					default :
 						touchBegan = false;

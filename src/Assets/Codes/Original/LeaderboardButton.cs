@@ -12,6 +12,7 @@ public class LeaderboardButton : CustomButtonTextures
 	void Start()
 	{
 		if (Application.platform != RuntimePlatform.IPhonePlayer || IronSlaysMain.isLite) {  //Liteでリーダーボードを非表示
+			enabled = false;
 			Destroy(gameObject);
 			return;
 		}

@@ -9,6 +9,7 @@ public class DicussButton : CustomButtonTextures {
 	// Use this for initialization
 	void Start () {
 		if(Application.platform!=RuntimePlatform.IPhonePlayer || IronSlaysMain.isLite){
+			enabled = false;
 			Destroy(gameObject);
 		}else{
 			GameObject gameObj = GameObject.Find("StartFactory");

@@ -10,6 +10,7 @@ public class GCShowAchievementButton : CustomButtonTextures {
 	void Start () {
 		
 		if(Application.platform!=RuntimePlatform.IPhonePlayer || IronSlaysMain.isLite){
+			enabled = false;
 			Destroy(gameObject);
 		}else{
 			GameObject gameObj = GameObject.Find("StartFactory");

@@ -147,7 +147,7 @@ public class ShoulderGunShooting : MonoBehaviour
 				shoulderGunCoolDown = 100f;
 				if(slotScript)
 				{
-					slotScript.SetStatus(CoolDownMode.Recovery, shoulderGunCoolDown);
+					slotScript.SetStatus(CoolDownMode.Full, shoulderGunCoolDown);
 				}
 			}
 		}
